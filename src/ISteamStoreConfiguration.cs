@@ -1,0 +1,7 @@
+using UnityEngine.Purchasing.Extension;
+
+/// <summary>
+/// The Steam store's configuration.
+/// </summary>
+public interface ISteamStoreConfiguration : IStoreConfiguration {
+}

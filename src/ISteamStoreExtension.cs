@@ -1,0 +1,7 @@
+using UnityEngine.Purchasing;
+
+/// <summary>
+/// The Steam store's extension.
+/// </summary>
+public interface ISteamStoreExtension : IStoreExtension {
+}

@@ -1,0 +1,10 @@
+namespace com.quavarex.i18n {
+	/// <summary>
+	/// The game's texts. The game ships no translations, so a text stands for itself.
+	/// </summary>
+	public static class T {
+		public static string UI(string text, params object[] args) {
+			return args == null || args.Length == 0 ? text : string.Format(text, args);
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on an empty scene at time 0 with its own data folder, and sees what the game logs.
+/// </summary>
+public abstract class Scene : IDisposable {
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	readonly StringWriter log = new StringWriter();
+	readonly TextWriter console = Console.Out;
+
+	protected Scene() {
+		Host.Reset(dataPath);
+		Console.SetOut(log);
+	}
+
+	protected string Log { get { return log.ToString(); } }
+
+	/// <summary>An inactive object, so its components' fields can be set before they wake.</summary>
+	protected static GameObject Inactive(string name) {
+		var go = new GameObject(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	public void Dispose() {
+		Console.SetOut(console);
+		Directory.Delete(dataPath, true);
+	}
+}
