@@ -26,6 +26,16 @@ public class UIInput : MonoBehaviour {
 	protected virtual void OnEnable() { }
 }
 
+/// <summary>A click sends the function to the target, with the clicked object.</summary>
+public class UIButtonMessage : MonoBehaviour {
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() {
+		(target ?? gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
 /// <summary>Opens (forward) or closes (reverse) the window it points at, or toggles it.</summary>
 public class UIButtonTween : MonoBehaviour {
 	public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }

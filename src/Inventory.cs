@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// The game's state and its windows (tag "Settings").
+/// </summary>
+public class Inventory : MonoBehaviour {
+	public static Inventory Instance;
+
+	/// <summary>
+	/// The window open over the game, if any.
+	/// </summary>
+	public GameObject openWindow;
+
+	void Awake() {
+		Instance = this;
+	}
+
+	/// <summary>
+	/// Closes the open window, back to play.
+	/// </summary>
+	public void GameMode() {
+		if (openWindow != null) {
+			openWindow.SetActive(false);
+		}
+		openWindow = null;
+	}
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Blocksters.MathLib;
+
+namespace Blocksters.Terrain.chunk {
+	public delegate void ChunkLoadedEventHandler(Chunk chunk);
+	public delegate void ChunkDroppedEventHandler(Chunk chunk);
+	public delegate void BlockPlacedDelegate(Vector3i position, Block block);
+	public delegate void OnSpawnPointChangedDelegate();
+
+	/// <summary>
+	/// The blocks of a world and where it is kept.
+	/// </summary>
+	public interface IWorld {
+		Block this[int wx, int wy, int wz] { get; set; }
+		Block this[Vector3i voxel] { get; set; }
+		int ChunkCount { get; }
+		IWorldPersistence persistence { get; }
+
+		/// <summary>
+		/// Sets the blocks, each chunk telling of its changed blocks.
+		/// </summary>
+		void Modify(Dictionary<Vector3i, Block> blocks);
+		void Save();
+	}
+}

@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using Blocksters.MathLib;
+
+namespace Blocksters.Terrain.chunk {
+	/// <summary>
+	/// The world the game plays: its blocks, in chunks loaded as they are reached, and its
+	/// persistence, where Save keeps the chunks that changed.
+	/// </summary>
+	public class World : IWorld {
+		readonly Dictionary<Vector3i, Chunk> chunks = new Dictionary<Vector3i, Chunk>(new Vector3iEqualityComparer());
+
+		public World(IWorldPersistence persistence) {
+			this.persistence = persistence;
+		}
+
+		public IWorldPersistence persistence { get; private set; }
+
+		public int ChunkCount {
+			get { return chunks.Count; }
+		}
+
+		static int Corner(int w) {
+			return w - ((w % Chunk.Size) + Chunk.Size) % Chunk.Size;
+		}
+
+		public Chunk GetChunk(int wx, int wy, int wz) {
+			var origin = new Vector3i(Corner(wx), Corner(wy), Corner(wz));
+			Chunk chunk;
+			if (!chunks.TryGetValue(origin, out chunk)) {
+				chunk = new Chunk(origin.X, origin.Y, origin.Z);
+				var saved = persistence.GetData("chunk " + origin) as byte[];
+				if (saved != null) {
+					chunk.Bytes = saved;
+				}
+				chunks[origin] = chunk;
+			}
+			return chunk;
+		}
+
+		public Block this[int wx, int wy, int wz] {
+			get {
+				Chunk c = GetChunk(wx, wy, wz);
+				return c[wx - c.wx, wy - c.wy, wz - c.wz];
+			}
+			set {
+				Chunk c = GetChunk(wx, wy, wz);
+				c[wx - c.wx, wy - c.wy, wz - c.wz] = value;
+			}
+		}
+
+		public Block this[Vector3i voxel] {
+			get { return this[voxel.X, voxel.Y, voxel.Z]; }
+			set { this[voxel.X, voxel.Y, voxel.Z] = value; }
+		}
+
+		public void Modify(Dictionary<Vector3i, Block> blocks) {
+			foreach (var block in blocks) {
+				this[block.Key] = block.Value;
+			}
+		}
+
+		public void Save() {
+			foreach (var chunk in chunks.Values) {
+				if (chunk.changed) {
+					persistence.SetData("chunk " + chunk.Origin, chunk.Bytes);
+					chunk.changed = false;
+				}
+			}
+		}
+	}
+}

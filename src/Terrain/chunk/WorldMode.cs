@@ -1,0 +1,7 @@
+namespace Blocksters.Terrain.chunk {
+	public enum WorldMode {
+		Normal,
+		Creative,
+		Hardcore
+	}
+}
