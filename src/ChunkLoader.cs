@@ -296,12 +296,12 @@ public class ChunkLoader : MonoBehaviour
 
     /// <summary>
     /// blockid packs a 16x16x16 index with x in bits 8-11, y in bits 4-7 and z in bits 0-3. For
-    /// example, 677 (0x2A5) gives lx = 2 + qx, ly = 10, lz = 5 + qz.
+    /// example, 677 (0x2A5) gives lx = 2 + qx, ly = 10 + qy, lz = 5 + qz.
     /// </summary>
     private void Tick(int qx, int qy, int qz, int blockid, Dictionary<Vector3i, Block> changes)
     {
         int lx = (blockid >> 8) + qx;
-        int ly = (blockid >> 4) & 15;
+        int ly = ((blockid >> 4) & 15) + qy;
         int lz = (blockid & 15) + qz;
         Tick(lx, ly, lz, changes);
     }

@@ -7,6 +7,11 @@ public class Inventory : MonoBehaviour {
 	public static Inventory Instance;
 
 	/// <summary>
+	/// While the game is paused, the world stands still.
+	/// </summary>
+	public static bool isPaused;
+
+	/// <summary>
 	/// The window open over the game, if any.
 	/// </summary>
 	public GameObject openWindow;

@@ -1,14 +1,24 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using Blocksters.MathLib;
 using Blocksters.Terrain.chunk;
+using Blocksters.Terrain.renderer;
 
 /// <summary>
-/// Opens the world that the menu created or loaded last, so the game scene plays the chosen world.
+/// Opens the world that the menu created or loaded last, so the game scene plays the chosen world,
+/// and shows each chunk the world loads around the player through an instance of the chunk prefab,
+/// again whenever the chunk changes.
 /// </summary>
 public class TerrainLoader : MonoBehaviour {
 	public static TerrainLoader instance;
 	public WorldManager worldManager;
 	public IWorld world;
+	public GameObject chunkPrefab;
+	public Transform player;
+
+	readonly Dictionary<Chunk, ChunkLoader> loaders = new Dictionary<Chunk, ChunkLoader>();
+	readonly HashSet<Chunk> changed = new HashSet<Chunk>();
 
 	/// <summary>
 	/// The loaded world's mode.
@@ -24,9 +34,32 @@ public class TerrainLoader : MonoBehaviour {
 		try {
 			world = new World(worldManager.Load(PlayerPrefs.GetString("DefaultWorld")));
 			Mode = world.persistence.Mode;
+			world.ChunkLoadedEvent += ChunkLoaded;
 		} catch (Exception e) {
 			Debug.LogError(e.Message);
 		}
+	}
+
+	void Update() {
+		if (world != null && player != null) {
+			world.FollowPlayer(Vector3i.Floor(player.position));
+		}
+		foreach (var chunk in changed) {
+			Show(chunk);
+		}
+		changed.Clear();
+	}
+
+	void ChunkLoaded(Chunk chunk) {
+		var loader = Instantiate(chunkPrefab).GetComponent<ChunkLoader>();
+		loader.transform.parent = transform;
+		loaders[chunk] = loader;
+		chunk.OnUpdateBlock += (x, y, z, block) => changed.Add(chunk);
+		Show(chunk);
+	}
+
+	void Show(Chunk chunk) {
+		loaders[chunk].Load(chunk.wx, chunk.wy, chunk.wz, chunk, new MeshParams(chunk));
 	}
 
 	public IWorld getWorld() {

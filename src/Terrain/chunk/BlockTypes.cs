@@ -5,8 +5,13 @@ namespace Blocksters.Terrain.chunk {
 	public static class BlockTypes {
 		public static readonly BlockType None = new BlockType(0, "None");
 		public static readonly BlockType Rock = new BlockType(1, "Rock");
+		public static readonly BlockType Water = new BlockType(2, "Water") { liquid = true };
+		public static readonly BlockType TNT = new BlockType(3, "TNT") { explosive = true };
+		public static readonly BlockType Spawner = new BlockType(4, "Spawner") { spawner = true };
+		public static readonly BlockType Door = new BlockType(5, "Door") { model = 0 };
+		public static readonly BlockType Teleporter = new BlockType(6, "Teleporter") { model = 2 };
 
-		static readonly BlockType[] types = { None, Rock };
+		static readonly BlockType[] types = { None, Rock, Water, TNT, Spawner, Door, Teleporter };
 
 		public static BlockType Get(byte id) {
 			return types[id];

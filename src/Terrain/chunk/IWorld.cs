@@ -14,6 +14,11 @@ namespace Blocksters.Terrain.chunk {
 		Block this[int wx, int wy, int wz] { get; set; }
 		Block this[Vector3i voxel] { get; set; }
 		int ChunkCount { get; }
+
+		/// <summary>
+		/// Raised for each chunk the world loads.
+		/// </summary>
+		event ChunkLoadedEventHandler ChunkLoadedEvent;
 		IWorldPersistence persistence { get; }
 
 		/// <summary>
@@ -21,5 +26,10 @@ namespace Blocksters.Terrain.chunk {
 		/// </summary>
 		void Modify(Dictionary<Vector3i, Block> blocks);
 		void Save();
+
+		/// <summary>
+		/// Loads the chunks around the player.
+		/// </summary>
+		void FollowPlayer(Vector3i point);
 	}
 }

@@ -3,8 +3,8 @@ using Blocksters.MathLib;
 
 namespace Blocksters.Terrain.chunk {
 	/// <summary>
-	/// The world the game plays: its blocks, in chunks loaded as they are reached, and its
-	/// persistence, where Save keeps the chunks that changed.
+	/// The world the game plays: its blocks, in chunks loaded as they are reached (those around the
+	/// player first), and its persistence, where Save keeps the chunks that changed.
 	/// </summary>
 	public class World : IWorld {
 		readonly Dictionary<Vector3i, Chunk> chunks = new Dictionary<Vector3i, Chunk>(new Vector3iEqualityComparer());
@@ -18,6 +18,8 @@ namespace Blocksters.Terrain.chunk {
 		public int ChunkCount {
 			get { return chunks.Count; }
 		}
+
+		public event ChunkLoadedEventHandler ChunkLoadedEvent;
 
 		static int Corner(int w) {
 			return w - ((w % Chunk.Size) + Chunk.Size) % Chunk.Size;
@@ -33,8 +35,24 @@ namespace Blocksters.Terrain.chunk {
 					chunk.Bytes = saved;
 				}
 				chunks[origin] = chunk;
+				if (ChunkLoadedEvent != null) {
+					ChunkLoadedEvent(chunk);
+				}
 			}
 			return chunk;
+		}
+
+		/// <summary>
+		/// Loads the chunk holding the point and those beside it.
+		/// </summary>
+		public void FollowPlayer(Vector3i point) {
+			for (int x = -1; x <= 1; x++) {
+				for (int y = -1; y <= 1; y++) {
+					for (int z = -1; z <= 1; z++) {
+						GetChunk(point.X + x * Chunk.Size, point.Y + y * Chunk.Size, point.Z + z * Chunk.Size);
+					}
+				}
+			}
 		}
 
 		public Block this[int wx, int wy, int wz] {

@@ -1,0 +1,6 @@
+namespace Blocksters.Terrain {
+	public enum Biome {
+		Plains,
+		Desert
+	}
+}
