@@ -23,17 +23,17 @@ public class TerrainLoader : MonoBehaviour {
 	/// <summary>
 	/// The loaded world's mode.
 	/// </summary>
-	public static WorldMode Mode { get; private set; }
+	public static WorldMode Mode {
+		get { return instance != null && instance.world != null ? instance.world.persistence.Mode : WorldMode.Normal; }
+	}
 
 	void Awake() {
 		instance = this;
-		Mode = WorldMode.Normal;
 		if (worldManager == null) {
 			worldManager = gameObject.AddComponent<WorldManager>();
 		}
 		try {
 			world = new World(worldManager.Load(PlayerPrefs.GetString("DefaultWorld")));
-			Mode = world.persistence.Mode;
 			world.ChunkLoadedEvent += ChunkLoaded;
 		} catch (Exception e) {
 			Debug.LogError(e.Message);

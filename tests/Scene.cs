@@ -20,6 +20,20 @@ public abstract class Scene : IDisposable {
 
 	protected string Log { get { return log.ToString(); } }
 
+	/// <summary>A shipped data file as the game's TextAsset.</summary>
+	protected static TextAsset Data(params string[] path) {
+		return new TextAsset(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Data", Path.Combine(path))));
+	}
+
+	/// <summary>The shipped item database.</summary>
+	protected static InvDatabase Items() {
+		var go = Inactive("Items");
+		var items = go.AddComponent<InvDatabase>();
+		items.database = Data("items.xml");
+		go.SetActive(true);
+		return items;
+	}
+
 	/// <summary>An inactive object, so its components' fields can be set before they wake.</summary>
 	protected static GameObject Inactive(string name) {
 		var go = new GameObject(name);

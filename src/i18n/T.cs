@@ -6,5 +6,17 @@ namespace com.quavarex.i18n {
 		public static string UI(string text, params object[] args) {
 			return args == null || args.Length == 0 ? text : string.Format(text, args);
 		}
+
+		public static string RecipeLocked(string text) {
+			return text;
+		}
+
+		public static string Achievements(string title) {
+			return title;
+		}
+
+		public static string Mobs(string name) {
+			return name;
+		}
 	}
 }

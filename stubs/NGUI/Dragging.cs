@@ -8,13 +8,45 @@ public class UICamera : MonoBehaviour {
 	}
 
 	public static MouseOrTouch currentTouch;
+	public static int currentTouchID = -1;
+	public static GameObject selectedObject;
+	public static UIPanel currentSelected;
+	public static Camera currentCamera;
+}
+
+/// <summary>Springs its object's local position toward the target.</summary>
+public class SpringPanel : MonoBehaviour {
+	public Vector3 target;
+	public float strength = 10;
+
+	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength) {
+		var sp = go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
+		sp.target = pos;
+		sp.strength = strength;
+		sp.enabled = true;
+		return sp;
+	}
+
+	void Update() {
+		Vector3 next = Vector3.Lerp(transform.localPosition, target, strength * Time.deltaTime);
+		if ((next - target).magnitude < 0.01f) {
+			next = target;
+			enabled = false;
+		}
+		UIPanel.Offset(gameObject, next - transform.localPosition);
+	}
 }
 
 /// <summary>Moves its contents along its scale axes while pressed and dragged, or scrolled.</summary>
 public class UIDraggablePanel : MonoBehaviour {
 	public Vector3 scale = new Vector3(0, 1, 0);
 	public float scrollWheelFactor;
+	public float momentumAmount = 35;
+	public Vector3 currentMomentum;
 	bool pressed;
+
+	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+	public bool isMoving { get { return pressed || currentMomentum.magnitude > 0.0001f; } }
 
 	public void Press(bool pressed) { this.pressed = pressed; }
 
@@ -24,7 +56,7 @@ public class UIDraggablePanel : MonoBehaviour {
 
 	public void Scroll(float delta) { Move(Vector3.one * delta * scrollWheelFactor); }
 
-	void Move(Vector3 delta) { transform.localPosition += Vector3.Scale(delta, scale); }
+	void Move(Vector3 delta) { UIPanel.Offset(gameObject, Vector3.Scale(delta, scale)); }
 
 	/// <summary>Lays the scrollbars over the contents; the stand-in shows none.</summary>
 	public virtual void UpdateScrollbars(bool recalculateBounds) { }

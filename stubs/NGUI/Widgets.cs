@@ -16,7 +16,56 @@ public class UISprite : UIWidget {
 
 public class UIButton : MonoBehaviour { }
 
-public class UIPanel : MonoBehaviour { }
+/// <summary>Clips its contents to clipRange (centre x, y and size z, w); it may keep the last
+/// object selected in it.</summary>
+public class UIPanel : MonoBehaviour {
+	public Vector4 clipRange;
+	public bool saveLastSelected;
+	public GameObject lastSelected;
+
+	public Transform cachedTransform { get { return transform; } }
+
+	/// <summary>Moves the object's contents; a panel's clip area stays where it was.</summary>
+	internal static void Offset(GameObject go, Vector3 offset) {
+		go.transform.localPosition += offset;
+		var panel = go.GetComponent<UIPanel>();
+		if (panel != null) panel.clipRange = new Vector4(panel.clipRange.x - offset.x, panel.clipRange.y - offset.y, panel.clipRange.z, panel.clipRange.w);
+	}
+}
+
+/// <summary>Checked or not: it starts as startsChecked and a click checks it. In a radio group (the
+/// checkboxes under radioButtonRoot) checking one unchecks the others. A click's change is told to
+/// its object as OnActivate.</summary>
+public class UICheckbox : MonoBehaviour {
+	public bool startsChecked;
+	public Transform radioButtonRoot;
+	bool mChecked;
+
+	public bool isChecked { get { return mChecked; } set { Set(value); } }
+
+	void Start() { mChecked = startsChecked; }
+
+	void OnClick() { Set(radioButtonRoot != null || !mChecked); }
+
+	void Set(bool state) {
+		if (mChecked == state) return;
+		if (state && radioButtonRoot != null)
+			foreach (var other in radioButtonRoot.GetComponentsInChildren<UICheckbox>())
+				if (other != this) other.Set(false);
+		mChecked = state;
+		gameObject.SendMessage("OnActivate", state, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+/// <summary>Lays its children out in a column, in the order of their names.</summary>
+public class UITable : MonoBehaviour {
+	public float cellHeight = 1;
+
+	public void Reposition() {
+		transform.children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		for (int i = 0; i < transform.childCount; i++) transform.GetChild(i).localPosition = new Vector3(0, -i * cellHeight, 0);
+	}
+}
 
 public class IgnoreTimeScale : MonoBehaviour { }
 

@@ -65,7 +65,9 @@ namespace UnityEngine {
 		public bool enabled = true;
 	}
 
-	public class BoxCollider : Collider { }
+	public class BoxCollider : Collider {
+		public Vector3 center;
+	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }

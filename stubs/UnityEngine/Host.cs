@@ -52,6 +52,7 @@ namespace UnityEngine {
 
 		/// <summary>Empties the scene, sets time to 0 and keeps data (PlayerPrefs too) in the folder.</summary>
 		public static void Reset(string dataPath) {
+			foreach (var c in objects.SelectMany(g => g.components.Prepend<Object>(g))) c.destroyed = true;
 			objects.Clear();
 			routines.Clear();
 			later.Clear();
@@ -79,12 +80,12 @@ namespace UnityEngine {
 			Each("Update");
 			Resume(false);
 			Each("LateUpdate");
-			Each("OnGUI");
-			Resume(true);
 			foreach (var due in later.Where(d => d.Key <= Time.now).ToList()) {
 				later.Remove(due);
 				due.Value();
 			}
+			Each("OnGUI");
+			Resume(true);
 		}
 
 		/// <summary>Plays frames until the given seconds of real time have passed.</summary>

@@ -6,7 +6,9 @@ using System.Linq;
 namespace UnityEngine {
 	public class Mesh : Object { }
 
-	public class Texture : Object { }
+	public class Texture : Object {
+		public int width, height;
+	}
 
 	public class AudioClip : Object { }
 
@@ -15,7 +17,17 @@ namespace UnityEngine {
 		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 	}
 
+	/// <summary>Projects as an orthographic camera, as the UI's cameras do.</summary>
 	public class Camera : Behaviour {
+		public static Camera current;
+		public float orthographicSize = 1;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		public Vector3 WorldToScreenPoint(Vector3 position) {
+			Vector3 p = transform.InverseTransformPoint(position);
+			return new Vector3((p.x / (orthographicSize * aspect) + 1) / 2 * Screen.width, (p.y / orthographicSize + 1) / 2 * Screen.height, p.z);
+		}
+
 		/// <summary>The first enabled camera tagged "MainCamera".</summary>
 		public static Camera main {
 			get { return Host.objects.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }

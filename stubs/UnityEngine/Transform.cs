@@ -63,6 +63,13 @@ namespace UnityEngine {
 			return Vector3.Scale(Quaternion.Inverse(localRotation) * (p - localPosition), Inverse(localScale));
 		}
 
+		public Matrix4x4 localToWorldMatrix {
+			get {
+				Vector3 o = position;
+				return new Matrix4x4 { origin = o, right = TransformPoint(Vector3.right) - o, up = TransformPoint(Vector3.up) - o, forward = TransformPoint(Vector3.forward) - o };
+			}
+		}
+
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 

@@ -1,0 +1,28 @@
+using System;
+
+/// <summary>
+/// A stack of one kind of item, with its data (colour, kind...) and the durability left.
+/// </summary>
+[Serializable]
+public class InvGameItem {
+	public int baseItemID;
+	public int count = 1;
+	public byte data;
+	public int durability;
+
+	public InvGameItem(int baseItemID) {
+		this.baseItemID = baseItemID;
+	}
+
+	public InvBaseItem baseItem {
+		get { return InvDatabase.FindByID(baseItemID); }
+	}
+
+	public string name {
+		get { return baseItem == null ? null : baseItem.name; }
+	}
+
+	public override string ToString() {
+		return name + "(" + count + ")";
+	}
+}
