@@ -698,6 +698,7 @@ public partial class CraftingOutputSlotSpeedUp : CraftingOutputSlot
 
         canPickUp = true;
         Craft( maxCraftAmount );
+        available.count += count - recipeCount;
         maxCraftAmount = 0;
 
 		UpdateItem();

@@ -18,6 +18,17 @@ public class InvGameItem {
 		get { return InvDatabase.FindByID(baseItemID); }
 	}
 
+	/// <summary>
+	/// What a drag takes: the whole stack, or half of it.
+	/// </summary>
+	public int topStack {
+		get { return count; }
+	}
+
+	public int halfStack {
+		get { return count / 2; }
+	}
+
 	public string name {
 		get { return baseItem == null ? null : baseItem.name; }
 	}

@@ -16,8 +16,19 @@ public class Inventory : MonoBehaviour {
 	/// </summary>
 	public GameObject openWindow;
 
+	/// <summary>
+	/// The gem store's window.
+	/// </summary>
+	public GameObject diamondStore;
+
 	void Awake() {
 		Instance = this;
+	}
+
+	public void ShowMoreDiamond() {
+		GameMode();
+		openWindow = diamondStore;
+		diamondStore.SetActive(true);
 	}
 
 	/// <summary>

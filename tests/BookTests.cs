@@ -63,10 +63,9 @@ public class BookTests : Scene {
 		var buttons = go.GetComponentsInChildren<UIAutoButtonKey>();
 		Assert.Same(buttons[2], buttons[0].upTarget);
 		Assert.Same(buttons[0], buttons[2].downTarget);
-		var entries = book.GetComponentsInChildren<DisplayRecipe>();
-		Assert.Equal(2, entries.Length);
-		Assert.Same(entries[0].itemButton, entries[1].itemButton.upTarget);
-		Assert.Same(entries[0].bottomButtons[0], entries[1].topButtons[0].upTarget);
+		var plank = Assert.Single(book.GetComponentsInChildren<DisplayRecipe>()).label;
+		Assert.Equal("4 Plank\n1 Wood", plank.text);
+		Assert.Equal(Color.white, plank.color);
 
 		Child(list, "Tools").SendMessage("OnClick");
 		Host.Step();
@@ -74,6 +73,7 @@ public class BookTests : Scene {
 		Assert.Equal("4 Torch\n1 Wood\n1 Stick", book.transform.GetChild(0).GetComponent<UILabel>().text);
 		Assert.Equal(Color.red, book.transform.GetChild(0).GetComponent<UILabel>().color);
 		Assert.Equal("Complete quest from Smith to unlock.\nComplete achievement Miner to unlock.", book.transform.GetChild(1).GetComponent<UILabel>().text);
+		Assert.Same(book.transform.GetChild(1).GetComponent<UIAutoButtonKey>(), book.transform.GetChild(0).GetComponent<DisplayRecipe>().itemButton.upTarget);
 	}
 
 	[Fact]

@@ -6,12 +6,16 @@ using Xunit;
 using Category = InvBaseItem.CreativeCategory;
 
 public class RecipeTests : Scene {
-	/// <summary>The recipe manager with the shipped recipes, a folder per category.</summary>
-	internal static RecipeManager Recipes(params TextAsset[] extraMaterials) {
+	internal static RecipeManager Recipes() {
+		return Recipes<RecipeManager>("Table");
+	}
+
+	/// <summary>A station's recipe manager with the shipped recipes, a folder per category.</summary>
+	internal static T Recipes<T>(string station, params TextAsset[] extraMaterials) where T : RecipeManager {
 		Items();
 		var go = Inactive("Recipes");
-		var manager = go.AddComponent<RecipeManager>();
-		foreach (var dir in Directory.GetDirectories(Path.Combine(System.AppContext.BaseDirectory, "Data", "Recipes")).OrderBy(d => d)) {
+		var manager = go.AddComponent<T>();
+		foreach (var dir in Directory.GetDirectories(Path.Combine(System.AppContext.BaseDirectory, "Data", "Recipes", station)).OrderBy(d => d)) {
 			var category = Helper.ParseEnum<Category>(Path.GetFileName(dir));
 			var files = Directory.GetFiles(dir).OrderBy(f => f).Select(f => new TextAsset(File.ReadAllText(f)));
 			manager.categorizedRecipes.Add(new RecipeManager.CategorizedRecipes { category = category, recipes = (category == Category.Materials ? extraMaterials.Concat(files) : files).ToArray() });
@@ -33,8 +37,8 @@ public class RecipeTests : Scene {
 	[Fact]
 	public void RecipesLoadPerCategoryAndAGridFindsItsRecipeWhateverItsCounts() {
 		var manager = Recipes();
-		Assert.Equal(new[] { "Plank", "Glass" }, manager.categorized[Category.Blocks].Select(r => r.name).OrderByDescending(n => n));
-		Assert.Equal(3, manager.categorized[Category.Blocks].Single(r => r.name == "Glass").minutes, 5);
+		Assert.Equal("Plank", Assert.Single(manager.categorized[Category.Blocks]).name);
+		Assert.Equal(3, Recipes<RecipeManager>("Furnace").categorized[Category.Blocks].Single().minutes, 5);
 		Assert.Equal("Complete quest from Smith to unlock.\nComplete achievement Miner to unlock.", manager.categorized[Category.Tools][0].desc);
 
 		var plank = manager.search(Grid(null, null, null, null, Item("Wood", 5, 2)));
@@ -45,11 +49,12 @@ public class RecipeTests : Scene {
 
 	[Fact]
 	public void TooFewItemsOrALockDoNotMatchUntilTheCharacterUnlocksIt() {
-		var manager = Recipes();
-		Assert.Null(manager.search(Grid(Item("Sand", 1))));
-		Assert.Equal("Glass", manager.search(Grid(Item("Sand", 2))).result.name);
+		var furnace = Recipes<RecipeManager>("Furnace");
+		Assert.Null(furnace.search(Grid(Item("Sand", 1))));
+		Assert.Equal("Glass", furnace.search(Grid(Item("Sand", 2))).result.name);
 
 		var pickaxe = Grid(Item("Rock"), Item("Rock"), Item("Rock"), null, Item("Stick"), null, null, Item("Stick"));
+		var manager = Recipes();
 		Assert.Null(manager.search(pickaxe));
 		manager.categorized[Category.Tools][0].Unlock();
 		Assert.Equal("Pickaxe", Recipes().search(pickaxe).result.name);
@@ -81,7 +86,7 @@ public class RecipeTests : Scene {
 	public void AFailingFileStopsOnlyItsCategoryAndUserRecipesGoUnderTheirResultsCategory() {
 		Directory.CreateDirectory(Path.Combine(dataPath, "recipe"));
 		File.WriteAllText(Path.Combine(dataPath, "recipe", "mine.xml"), "<recipe name=\"Sticks\"><result name=\"Stick\" count=\"8\" /><row><item name=\"Wood\" /></row></recipe>");
-		var manager = Recipes(new TextAsset("<recipe>"));
+		var manager = Recipes<RecipeManager>("Table", new TextAsset("<recipe>"));
 		Assert.DoesNotContain(Category.Materials, manager.Categories());
 		Assert.Contains(Category.Blocks, manager.Categories());
 		Assert.Contains("Unable to load user recipe", Log);

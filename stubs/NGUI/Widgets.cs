@@ -111,6 +111,18 @@ public class TweenRotation : MonoBehaviour {
 }
 
 public static class NGUITools {
+	public static bool mute;
+	static AudioSource source;
+
+	/// <summary>Plays the clip on the UI's audio source, unless muted.</summary>
+	public static AudioSource PlaySound(AudioClip clip) {
+		if (mute || clip == null) return null;
+		if (source == null) source = new GameObject("NGUI sound").AddComponent<AudioSource>();
+		source.clip = clip;
+		source.Play();
+		return source;
+	}
+
 	public static T FindInParents<T>(GameObject go) where T : Component {
 		return go == null ? null : go.GetComponentInParent<T>();
 	}
@@ -118,4 +130,8 @@ public static class NGUITools {
 	public static bool GetActive(GameObject go) {
 		return go != null && go.activeInHierarchy;
 	}
+}
+
+public class UIFilledSprite : UISprite {
+	public float fillAmount = 1;
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's rendering, screen and profiling state: plain state that draws
+// Stand-in for the Unity engine's rendering, audio, screen and profiling state: plain state that draws
 // nothing, set by the host or a test.
 using System;
 using System.Linq;
@@ -11,6 +11,14 @@ namespace UnityEngine {
 	}
 
 	public class AudioClip : Object { }
+
+	/// <summary>Knows what it plays.</summary>
+	public class AudioSource : Behaviour {
+		public AudioClip clip;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
 
 	public class MeshFilter : Component {
 		public Mesh sharedMesh;

@@ -25,6 +25,12 @@ namespace Blocksters.Terrain.chunk {
 		/// Sets the blocks, each chunk telling of its changed blocks.
 		/// </summary>
 		void Modify(Dictionary<Vector3i, Block> blocks);
+
+		/// <summary>
+		/// What a block keeps, such as a station's contents; null for none.
+		/// </summary>
+		object GetData(Vector3i chestCoord);
+		void SetData(Vector3i chestCoord, object obj);
 		void Save();
 
 		/// <summary>

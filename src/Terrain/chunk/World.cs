@@ -4,10 +4,12 @@ using Blocksters.MathLib;
 namespace Blocksters.Terrain.chunk {
 	/// <summary>
 	/// The world the game plays: its blocks, in chunks loaded as they are reached (those around the
-	/// player first), and its persistence, where Save keeps the chunks that changed.
+	/// player first), the data its blocks keep, and its persistence, where Save keeps the chunks that
+	/// changed and the blocks' data.
 	/// </summary>
 	public class World : IWorld {
 		readonly Dictionary<Vector3i, Chunk> chunks = new Dictionary<Vector3i, Chunk>(new Vector3iEqualityComparer());
+		readonly Dictionary<Vector3i, object> blockData = new Dictionary<Vector3i, object>(new Vector3iEqualityComparer());
 
 		public World(IWorldPersistence persistence) {
 			this.persistence = persistence;
@@ -77,7 +79,24 @@ namespace Blocksters.Terrain.chunk {
 			}
 		}
 
+		public object GetData(Vector3i chestCoord) {
+			object data;
+			if (!blockData.TryGetValue(chestCoord, out data)) {
+				data = blockData[chestCoord] = persistence.GetData("data " + chestCoord);
+			}
+			return data;
+		}
+
+		public void SetData(Vector3i chestCoord, object obj) {
+			blockData[chestCoord] = obj;
+		}
+
 		public void Save() {
+			foreach (var data in blockData) {
+				if (data.Value != null) {
+					persistence.SetData("data " + data.Key, data.Value);
+				}
+			}
 			foreach (var chunk in chunks.Values) {
 				if (chunk.changed) {
 					persistence.SetData("chunk " + chunk.Origin, chunk.Bytes);
