@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +17,17 @@ public static class Helper {
 				UnityEngine.Object.Destroy(child.gameObject);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The text without the indentation of its lines and the blank lines around it.
+	/// </summary>
+	public static string TrimText(string text) {
+		return string.Join("\n", (text ?? "").Trim().Split('\n').Select(line => line.Trim()));
+	}
+
+	public static T[] AppendArray<T>(T[] first, T[] second) {
+		return (first ?? new T[0]).Concat(second ?? new T[0]).ToArray();
 	}
 
 	public static T ParseEnum<T>(string value) {

@@ -15,8 +15,24 @@ namespace com.quavarex.i18n {
 			return title;
 		}
 
-		public static string Mobs(string name) {
-			return name;
+		public static string Mobs(string name, params object[] args) {
+			return UI(name, args);
+		}
+
+		public enum Language {
+			N,
+			en,
+			de,
+			ru
+		}
+
+		public static Language currentLanguage = Language.en;
+
+		/// <summary>
+		/// The text in the current language from the sheet; null while the sheet has none.
+		/// </summary>
+		public static string translate(SheetTitle sheet, string text) {
+			return null;
 		}
 	}
 }
