@@ -78,9 +78,6 @@ public class TouchControl : MonoBehaviour
 		{
 			enabled=false;
 		}
-		// Always disables itself on enable, whatever multitouch says; Pause and other callers
-		// setting enabled true bring it back for the frame that follows, and then this runs again.
-		enabled=false;
 	}
 
 	void Start()

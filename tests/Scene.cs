@@ -20,6 +20,10 @@ public abstract class Scene : IDisposable {
 
 	protected string Log { get { return log.ToString(); } }
 
+	protected static void Near(Vector3 expected, Vector3 actual) {
+		Assert.True((expected - actual).magnitude < 1e-3f, expected + " is not " + actual);
+	}
+
 	/// <summary>A shipped data file as the game's TextAsset.</summary>
 	protected static TextAsset Data(params string[] path) {
 		return new TextAsset(File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Data", Path.Combine(path))));

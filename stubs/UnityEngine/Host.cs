@@ -72,11 +72,11 @@ namespace UnityEngine {
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.unscaled += seconds;
 			Time.now += Time.deltaTime;
-			for (; fixedTime + Time.fixedDeltaTime <= Time.now; fixedTime += Time.fixedDeltaTime) Each("FixedUpdate");
 			foreach (var mb in Live().Where(mb => !mb.started)) {
 				mb.started = true;
 				mb.Call("Start");
 			}
+			for (; fixedTime + Time.fixedDeltaTime <= Time.now; fixedTime += Time.fixedDeltaTime) Each("FixedUpdate");
 			Each("Update");
 			Resume(false);
 			Each("LateUpdate");

@@ -48,6 +48,7 @@ namespace UnityEngine {
 
 	public static class Screen {
 		public static int width = 1280, height = 720;
+		public static float dpi = 96;
 		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 }
