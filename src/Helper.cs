@@ -30,6 +30,15 @@ public static class Helper {
 		return (first ?? new T[0]).Concat(second ?? new T[0]).ToArray();
 	}
 
+	/// <summary>
+	/// Waits the seconds of play, not counting the time the game is paused.
+	/// </summary>
+	public static System.Collections.IEnumerator WaitForSecondsWithPause(float seconds) {
+		for (float waited = 0; waited < seconds; waited += Inventory.isPaused ? 0 : Time.deltaTime) {
+			yield return null;
+		}
+	}
+
 	public static T ParseEnum<T>(string value) {
 		return (T)Enum.Parse(typeof(T), value);
 	}

@@ -21,7 +21,8 @@ public class InvBaseItem {
 		Shirt,
 		Pants,
 		Boots,
-		Ring
+		Ring,
+		Hand
 	}
 
 	[XmlAttribute] public int id;
@@ -38,4 +39,9 @@ public class InvBaseItem {
 	/// Whether the item takes a colour of red, yellow and blue.
 	/// </summary>
 	[XmlAttribute] public bool isRYB;
+
+	/// <summary>
+	/// What the item gives when worn.
+	/// </summary>
+	[XmlElement("stat")] public InvStat[] stats = new InvStat[0];
 }

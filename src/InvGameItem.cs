@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// A stack of one kind of item, with its data (colour, kind...) and the durability left.
@@ -27,6 +29,13 @@ public class InvGameItem {
 
 	public int halfStack {
 		get { return count / 2; }
+	}
+
+	/// <summary>
+	/// The stats the item gives, by their key.
+	/// </summary>
+	public Dictionary<byte, float> stats {
+		get { return baseItem.stats.ToDictionary(s => InvStat.GetKey(s.id, s.modifier), s => s.amount); }
 	}
 
 	public string name {

@@ -21,6 +21,17 @@ public class Inventory : MonoBehaviour {
 	/// </summary>
 	public GameObject diamondStore;
 
+	/// <summary>
+	/// The window shown on death, its text, and its respawn button or, after a game over, its
+	/// new-game button.
+	/// </summary>
+	public GameObject diePanel;
+	public UILabel dieText;
+	public GameObject respawnButton;
+	public GameObject newGameButton;
+
+	public LockedRows playerLockedRows;
+
 	void Awake() {
 		Instance = this;
 	}
@@ -29,6 +40,18 @@ public class Inventory : MonoBehaviour {
 		GameMode();
 		openWindow = diamondStore;
 		diamondStore.SetActive(true);
+	}
+
+	void DiePanel(string text) {
+		GameMode();
+		openWindow = diePanel;
+		diePanel.SetActive(true);
+		dieText.text = text;
+	}
+
+	void OverrideDiePanelButton() {
+		respawnButton.SetActive(false);
+		newGameButton.SetActive(true);
 	}
 
 	/// <summary>

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using Blocksters.MathLib;
+using Blocksters.Terrain;
 using UnityEngine;
 
 /// <summary>
@@ -27,5 +29,16 @@ public class InventoryCollector : MonoBehaviour {
 		}
 		stack.count += count;
 		items.RemoveAll(i => i.count <= 0);
+	}
+
+	/// <summary>
+	/// Every item leaves the inventory to lie as loot where the player stands.
+	/// </summary>
+	public void DropAll() {
+		Vector3i at = Vector3i.Floor(GameObject.FindWithTag("Player").transform.position);
+		var loot = TerrainLoader.instance.world.GetData(at) as List<LootItem> ?? new List<LootItem>();
+		loot.AddRange(items.Select(i => new LootItem { name = i.name, data = i.data, count = i.count }));
+		TerrainLoader.instance.world.SetData(at, loot);
+		items.Clear();
 	}
 }

@@ -104,7 +104,7 @@ public class BookTests : Scene {
 		Assert.Equal(new[] { "Wood", "Plank", "Rock", "Sand", "Glass", "Wool" }, book.GetComponentsInChildren<UILabel>().Select(l => l.text));
 
 		Child(list, "Tools").SendMessage("OnClick");
-		Assert.Equal(new[] { "Pickaxe", "Torch" }, book.GetComponentsInChildren<UILabel>().Select(l => l.text));
+		Assert.Equal(new[] { "Pickaxe", "Torch", "Hand Torch", "Candle", "Trident", "Helmet", "Loot Ring" }, book.GetComponentsInChildren<UILabel>().Select(l => l.text));
 	}
 
 	[Fact]

@@ -56,9 +56,12 @@ namespace UnityEngine {
 
 	public class Material : Object {
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public Color GetColor(string name) { return colors.TryGetValue(name, out var c) ? c : Color.white; }
 		public void SetColor(string name, Color value) { colors[name] = value; }
+		public float GetFloat(string name) { return floats.TryGetValue(name, out var f) ? f : 0; }
+		public void SetFloat(string name, float value) { floats[name] = value; }
 	}
 
 	public class Collider : Component {
@@ -67,6 +70,10 @@ namespace UnityEngine {
 
 	public class BoxCollider : Collider {
 		public Vector3 center;
+	}
+
+	public class SphereCollider : Collider {
+		public float radius = 0.5f;
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -6,6 +6,10 @@ namespace Blocksters.Terrain.chunk {
 		public BlockType type;
 		public byte data;
 
+		public bool IsLiquid {
+			get { return type.liquid; }
+		}
+
 		public Block(BlockType type, byte data = 0) {
 			this.type = type;
 			this.data = data;

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a hit does.
+/// </summary>
+public class InvEffect {
+	public enum Identifier {
+		NormalDamage,
+		HungerMagic
+	}
+}
