@@ -39,6 +39,14 @@ public static class Helper {
 		}
 	}
 
+	/// <summary>
+	/// Where the main camera looks.
+	/// </summary>
+	public static Ray GetCameraRay() {
+		Transform camera = Camera.main.transform;
+		return new Ray(camera.position, camera.forward);
+	}
+
 	public static T ParseEnum<T>(string value) {
 		return (T)Enum.Parse(typeof(T), value);
 	}

@@ -31,6 +31,8 @@ public class Inventory : MonoBehaviour {
 	public GameObject newGameButton;
 
 	public LockedRows playerLockedRows;
+	public FlyController flight;
+	public ElevatorButtons ElevatorButtons;
 
 	void Awake() {
 		Instance = this;
@@ -40,6 +42,10 @@ public class Inventory : MonoBehaviour {
 		GameMode();
 		openWindow = diamondStore;
 		diamondStore.SetActive(true);
+	}
+
+	public bool isWindowOpen() {
+		return openWindow != null && openWindow.activeSelf;
 	}
 
 	void DiePanel(string text) {

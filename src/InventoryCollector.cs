@@ -32,6 +32,34 @@ public class InventoryCollector : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Uses up that many units: of the stack's durability, for an item that has one, else of its
+	/// count. False when the inventory has none.
+	/// </summary>
+	public bool Consume(string name, int data, int count) {
+		InvGameItem stack = items.FirstOrDefault(i => i.name == name && i.data == data);
+		if (stack == null) {
+			return false;
+		}
+		if (stack.baseItem.durability > 0) {
+			for (stack.durability -= count; stack.durability <= 0; stack.durability += stack.baseItem.durability) {
+				stack.count--;
+			}
+		} else {
+			stack.count -= count;
+		}
+		items.RemoveAll(i => i.count <= 0);
+		return true;
+	}
+
+	/// <summary>
+	/// How much of its durability the item's stack has left, from 0 to 1.
+	/// </summary>
+	public float DurabilityFillAmount(string name) {
+		InvGameItem stack = items.FirstOrDefault(i => i.name == name);
+		return stack == null ? 0 : stack.baseItem.durability > 0 ? (float)stack.durability / stack.baseItem.durability : 1;
+	}
+
+	/// <summary>
 	/// Every item leaves the inventory to lie as loot where the player stands.
 	/// </summary>
 	public void DropAll() {

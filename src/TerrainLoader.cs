@@ -51,6 +51,9 @@ public class TerrainLoader : MonoBehaviour {
 	}
 
 	void ChunkLoaded(Chunk chunk) {
+		if (chunkPrefab == null) {
+			return;
+		}
 		var loader = Instantiate(chunkPrefab).GetComponent<ChunkLoader>();
 		loader.transform.parent = transform;
 		loaders[chunk] = loader;

@@ -39,7 +39,7 @@ public class CraftingTests : Scene {
 		CraftingOutputSlotSpeedUp.location = location;
 	}
 
-	static T SpeedUp<T>() where T : PurchaseSpeedUp {
+	internal static T SpeedUp<T>() where T : PurchaseSpeedUp {
 		var go = Inactive("Speed up");
 		var speed = go.AddComponent<T>();
 		speed.displayTime = go.AddComponent<UIDisplayTime>();

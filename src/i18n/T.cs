@@ -15,6 +15,10 @@ namespace com.quavarex.i18n {
 			return title;
 		}
 
+		public static string ItemNames(string name) {
+			return name;
+		}
+
 		public static string Mobs(string name, params object[] args) {
 			return UI(name, args);
 		}

@@ -135,3 +135,5 @@ public static class NGUITools {
 public class UIFilledSprite : UISprite {
 	public float fillAmount = 1;
 }
+
+public class UISlicedSprite : UISprite { }

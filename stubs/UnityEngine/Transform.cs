@@ -80,6 +80,11 @@ namespace UnityEngine {
 
 		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
 
+		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
+			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		}
+
 		static Vector3 Inverse(Vector3 v) { return new Vector3(1 / v.x, 1 / v.y, 1 / v.z); }
 
 		internal IEnumerable<Transform> Tree() {

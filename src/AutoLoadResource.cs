@@ -1,0 +1,8 @@
+/// <summary>
+/// The folders of the game's resources.
+/// </summary>
+public class AutoLoadResource {
+	public enum ResourceType {
+		Pets
+	}
+}
