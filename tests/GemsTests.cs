@@ -52,9 +52,10 @@ public class GemsTests : Scene {
 
 	/// <summary>The count follows the clock, so these frames take their time.</summary>
 	static void PlayInRealTime(double seconds) {
+		float start = Time.unscaledTime;
 		for (var clock = Stopwatch.StartNew(); clock.Elapsed.TotalSeconds < seconds;) {
 			Thread.Sleep(20);
-			Host.Step(0.02f);
+			Host.Step((float)(clock.Elapsed.TotalSeconds - Time.unscaledTime + start));
 		}
 	}
 }
