@@ -239,6 +239,7 @@ public class ChunkLoader : MonoBehaviour
                     yield return null;
                     prevCache.obj = InstantiateModel(typeIndex, pos.X, pos.Y, pos.Z, face);
                     prevCache.typeId = typeIndex;
+                    prevCache.face = face;
                 }
                 prevCache.updated = true;
             }

@@ -44,10 +44,10 @@ public class TerrainLoader : MonoBehaviour {
 		if (world != null && player != null) {
 			world.FollowPlayer(Vector3i.Floor(player.position));
 		}
-		foreach (var chunk in changed) {
+		foreach (var chunk in new List<Chunk>(changed)) {
+			changed.Remove(chunk);
 			Show(chunk);
 		}
-		changed.Clear();
 	}
 
 	void ChunkLoaded(Chunk chunk) {

@@ -41,7 +41,7 @@ public class ChunkTests : Scene {
 	}
 
 	[Fact]
-	public void AChunkShowsItsMeshFireAndModelsReplacedWhenTheirFacingChangesAndSweptWhenGone() {
+	public void AChunkShowsItsMeshFireAndModelsReplacedWhenTheirFacingChangesKeptOtherwiseAndSweptWhenGone() {
 		PlayWorld();
 		world[1, 1, 1] = new Block(BlockTypes.Door, 4);
 		Host.Run(0.2f);
@@ -57,7 +57,12 @@ public class ChunkTests : Scene {
 		Host.Run(0.2f);
 		Assert.True(loader.fireMeshFilter.gameObject.activeSelf);
 		Assert.True(model == null);
-		Assert.Equal(90, Assert.Single(Clones(door)).transform.eulerAngles.y, 3);
+		var turned = Assert.Single(Clones(door));
+		Assert.Equal(90, turned.transform.eulerAngles.y, 3);
+
+		world[3, 1, 1] = new Block(BlockTypes.Rock);
+		Host.Run(0.2f);
+		Assert.Same(turned, Assert.Single(Clones(door)));
 
 		world[1, 1, 1] = new Block(BlockTypes.None);
 		Host.Run(0.2f);
@@ -135,5 +140,18 @@ public class ChunkTests : Scene {
 		Assert.Equal(Color.yellow, label.color);
 		Host.Step(0.2f);
 		Assert.Equal(Color.red, label.color);
+	}
+
+	[Fact]
+	public void BlocksPlacedBesideWaterThatFallsIntoTheChunkBelowShowEveryChangedChunk() {
+		PlayWorld();
+		for (int x = 0; x < Chunk.Size; x++)
+			for (int z = 0; z < Chunk.Size; z++)
+				world[x, Chunk.Size, z] = new Block(BlockTypes.Water);
+		for (int x = 0; x < 6; x++) {
+			world[x, Chunk.Size + 9, 0] = new Block(BlockTypes.Rock);
+			Host.Step();
+		}
+		Assert.DoesNotContain("Collection was modified", Log);
 	}
 }
