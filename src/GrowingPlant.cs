@@ -21,5 +21,6 @@ public class GrowingPlant : MonoBehaviour {
 		foreach (var plant in plants) {
 			TerrainLoader.instance.world.SetData(Vector3i.Floor(plant.transform.position), plant.planted);
 		}
+		TerrainLoader.instance.Save();
 	}
 }

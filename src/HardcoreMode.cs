@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A Hardcore game over: the world is made anew, with its name, seed and mode.
+/// A Hardcore game over: the world is made anew, with its name, seed and mode, and played.
 /// </summary>
 public class HardcoreMode : MonoBehaviour {
 	public WorldManager worldManager;
@@ -10,6 +10,6 @@ public class HardcoreMode : MonoBehaviour {
 		var old = TerrainLoader.instance.world.persistence;
 		string name = PlayerPrefs.GetString("DefaultWorld");
 		worldManager.Delete(name);
-		worldManager.Create(name, old.seed, old.Mode);
+		TerrainLoader.instance.Open(worldManager.Create(name, old.seed, old.Mode));
 	}
 }

@@ -33,8 +33,7 @@ public class TerrainLoader : MonoBehaviour {
 			worldManager = gameObject.AddComponent<WorldManager>();
 		}
 		try {
-			world = new World(worldManager.Load(PlayerPrefs.GetString("DefaultWorld")));
-			world.ChunkLoadedEvent += ChunkLoaded;
+			Open(worldManager.Load(PlayerPrefs.GetString("DefaultWorld")));
 		} catch (Exception e) {
 			Debug.LogError(e.Message);
 		}
@@ -48,6 +47,19 @@ public class TerrainLoader : MonoBehaviour {
 			changed.Remove(chunk);
 			Show(chunk);
 		}
+	}
+
+	/// <summary>
+	/// Plays the world that the persistence keeps, in place of the one shown.
+	/// </summary>
+	public void Open(IWorldPersistence persistence) {
+		foreach (var loader in loaders.Values) {
+			Destroy(loader.gameObject);
+		}
+		loaders.Clear();
+		changed.Clear();
+		world = new World(persistence);
+		world.ChunkLoadedEvent += ChunkLoaded;
 	}
 
 	void ChunkLoaded(Chunk chunk) {

@@ -108,6 +108,8 @@ public class TouchControl : MonoBehaviour
 			directionVector = new Vector3(moveTouchPad.position.x, 0, moveTouchPad.position.y);
 		}else // return to stacked pressing crosswalk buttons if release
 		{
+			crossWalking.horVector = 0f;
+			crossWalking.vertVector = 0f;
 			// Only the first pressed button in this order counts; up wins over all diagonals.
 			if (crossWalking.up.pressed == true)
 				crossWalking.vertVector = 1f;
@@ -143,12 +145,6 @@ public class TouchControl : MonoBehaviour
 			{
 				crossWalking.vertVector = -1f;
 				crossWalking.horVector = 1f;
-			}
-			
-			else
-			{
-				crossWalking.horVector = 0f;
-				crossWalking.vertVector = 0f;
 			}
 			directionVector = new Vector3(crossWalking.horVector, 0f, crossWalking.vertVector);
 		}

@@ -45,7 +45,7 @@ public class InputTests : Scene {
 	}
 
 	[Fact]
-	public void TheCrossButtonsCountUpFirstAndADiagonalIsNoFasterThanStraight() {
+	public void TheCrossButtonsCountUpFirstAStraightOneMovesStraightAndADiagonalIsNoFasterThanStraight() {
 		Player();
 		touch.joyMove = false;
 		touch.cameraPivot.rotation = Quaternion.identity;
@@ -56,6 +56,10 @@ public class InputTests : Scene {
 		touch.crossWalking.upRight.pressed = true;
 		Host.Step();
 		Near(new Vector3(1, 0, 1).normalized, motor.GetDirection());
+		touch.crossWalking.upRight.pressed = false;
+		touch.crossWalking.down.pressed = true;
+		Host.Step();
+		Near(new Vector3(0, 0, -1), motor.GetDirection());
 	}
 
 	[Fact]

@@ -143,7 +143,7 @@ public class PlayerTests : Scene {
 	}
 
 	[Fact]
-	public void InHardcoreADragonHeartLevelsDownAndWithoutOneEverythingIsDroppedAndTheWorldReset() {
+	public void InHardcoreADragonHeartLevelsDownAndWithoutOneEverythingIsDroppedAndTheWorldResetForGood() {
 		Play(WorldMode.Hardcore);
 		Host.Run(10.1f);
 		var experience = player.GetComponent<Experience>();
@@ -160,10 +160,22 @@ public class PlayerTests : Scene {
 		player.SendMessage("RespawnPlayer");
 		Host.Run(10.1f);
 		TerrainLoader.instance.world.persistence.Save("marker", 1);
+		var terrain = TerrainLoader.instance;
+		terrain.gameObject.tag = "Terrain";
+		terrain.chunkPrefab = new GameObject("Chunk", typeof(MeshFilter));
+		terrain.chunkPrefab.AddComponent<ChunkLoader>().fireMeshFilter = new GameObject("Fire").AddComponent<MeshFilter>();
+		terrain.world[40, 0, 5] = new Block(BlockTypes.Rock);
 		health.Attacked(-150, null, null);
 		Assert.Equal("Game Over", settings.dieText.text);
 		Assert.True(settings.newGameButton.activeSelf);
 		Assert.Throws<System.IO.FileNotFoundException>(() => TerrainLoader.instance.world.persistence.LoadFloat("marker"));
+		Host.Step();
+		Assert.DoesNotContain(Object.FindObjectsOfType<ChunkLoader>(), l => l.chunk != null && l.chunk.wx == Chunk.Size);
+		terrain.Save();
+		Host.Reset(dataPath);
+		Play(WorldMode.Hardcore);
+		Assert.Equal(BlockTypes.None, TerrainLoader.instance.world[40, 0, 5].type);
+		Assert.Null(TerrainLoader.instance.world.GetData(new Vector3i(3, 0, 3)));
 	}
 
 	[Fact]
@@ -250,7 +262,7 @@ public class PlayerTests : Scene {
 	}
 
 	[Fact]
-	public void ThePlayerLoadsAfterTheFirstFrameAndSavesOnQuit() {
+	public void ThePlayerLoadsAfterTheFirstFrameAndSavesOnQuitWithItsPlants() {
 		Play();
 		var touch = player.AddComponent<TouchControl>();
 		touch.toolsEffect.handTools = player.transform;
@@ -274,6 +286,9 @@ public class PlayerTests : Scene {
 
 		player.GetComponent<Experience>().AddExp(150);
 		player.transform.position = new Vector3(6.5f, 0, 6.5f);
+		var plant = new GameObject("Plant").AddComponent<GrowingPlant>();
+		plant.transform.position = new Vector3(2.5f, 0, 2.5f);
+		plant.planted = 7;
 		Host.Quit();
 		Assert.Equal("Saving...", hud.GetComponent<UILabel>().text);
 		Host.Reset(dataPath);
@@ -281,6 +296,7 @@ public class PlayerTests : Scene {
 		Assert.Equal(new[] { 1, 50 }, new[] { player.GetComponent<Experience>().curLvl, player.GetComponent<Experience>().curExp });
 		Assert.Equal(new Vector3(6.5f, 0, 6.5f), player.transform.position);
 		Assert.Equal(2.5f + Time.time / 600, TerrainLoader.instance.world.persistence.LoadFloat("time.dat"), 2);
+		Assert.Equal(7f, TerrainLoader.instance.world.GetData(new Vector3i(2, 0, 2)));
 	}
 
 	[Fact]
