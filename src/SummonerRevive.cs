@@ -29,8 +29,9 @@ public class SummonerRevive : Summoner
 
     protected override bool CanRevive()
     {
-        // Revival is offered exactly while the speed-up purchase object is active.
-        return revivalSpeedUp.gameObject.activeInHierarchy;
+        // Revival is offered exactly while the speed-up runs: its object is active and its timer
+        // has not turned it off.
+        return revivalSpeedUp.isActiveAndEnabled;
     }
 
     protected override bool IsDead()

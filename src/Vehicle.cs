@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Something the player rides: a click mounts it (unless the player rides something already);
-/// while mounted the player's move input drives the vehicle's motor and the player sits on it.
+/// while mounted the player sits on it and, while it can be driven, the player's move input drives
+/// the vehicle's motor.
 /// </summary>
 public class Vehicle : MonoBehaviour {
 	public bool mounted;
@@ -38,8 +39,18 @@ public class Vehicle : MonoBehaviour {
 		vehicleMotor.SetInputMoveDirection(0, Vector3.zero);
 	}
 
+	/// <summary>
+	/// Whether the rider's input drives the vehicle now.
+	/// </summary>
+	protected virtual bool drivable {
+		get { return true; }
+	}
+
 	protected virtual void LateUpdate() {
-		vehicleMotor.SetInputMoveDirection(0, playerMotor.GetDirection());
+		if (!mounted) {
+			return;
+		}
+		vehicleMotor.SetInputMoveDirection(0, drivable ? playerMotor.GetDirection() : Vector3.zero);
 		player.transform.position = transform.TransformPoint(seat);
 	}
 }

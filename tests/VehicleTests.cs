@@ -45,10 +45,12 @@ public class VehicleTests : Scene {
 	}
 
 	[Fact]
-	public void TheCarDrivesOnFuelWithTheRiderAndStopsTenSecondsAfterDismounting() {
+	public void TheCarDrivesOnAUnitOfFuelEveryTenSecondsHoweverOftenMountedAndStopsTenSecondsAfterDismounting() {
 		Play();
 		inventory.Collect("Fuel", 0, 2);
 		var car = Car();
+		car.SendMessage("OnClick");
+		PlayerMounted.UnMount();
 		car.SendMessage("OnClick");
 		player.GetComponent<CharacterMotor>().SetInputMoveDirection(1, Vector3.forward);
 		Host.Run(1.5f);
@@ -72,6 +74,12 @@ public class VehicleTests : Scene {
 	public void NoFuelOrWaterStopsTheCarWithAWarningAndRemountingKeepsTheEngine() {
 		Play();
 		var car = Car();
+		car.SendMessage("OnClick");
+		var stick = player.GetComponent<CharacterMotor>();
+		stick.SetInputMoveDirection(1, Vector3.forward);
+		Host.Run(1.5f);
+		stick.SetInputMoveDirection(1, Vector3.zero);
+		Assert.Equal(5.5f, car.transform.position.z);
 		Assert.Equal("Not enough Fuel!", hud.text);
 		Assert.Equal(Color.red, car.speedLabel.color);
 		inventory.Collect("Fuel", 0, 1);
@@ -111,6 +119,7 @@ public class VehicleTests : Scene {
 		go.SetActive(true);
 		Host.Run(1.1f);
 		Assert.True(boat.animation.IsPlaying("idle") && boat.audio.isPlaying);
+		Assert.Equal(new Vector3(0.5f, 0, 0.5f), player.transform.position);
 		boat.SendMessage("OnClick");
 		player.GetComponent<CharacterMotor>().SetInputMoveDirection(1, new Vector3(1, 0, -1));
 		Host.Step();
@@ -262,7 +271,7 @@ public class VehicleTests : Scene {
 	}
 
 	[Fact]
-	public void ADeadPetWaitsItsRevivalTimeKeptPerCharacterUnlessTheSpeedUpIsBought() {
+	public void ADeadPetWaitsItsRevivalTimeKeptPerCharacterUnlessTheSpeedUpIsBoughtWhichCostsNothingOnceTheTimeIsOut() {
 		Summoner();
 		summoner.UseButton();
 		Host.Run(0.2f);
@@ -282,6 +291,14 @@ public class VehicleTests : Scene {
 		Assert.False(summoner.canRevive);
 		summoner.UseButton();
 		Host.Run(0.2f);
+		Assert.Single(Pets()).GetComponent<PetHealth>().AddjustCurrentHealth(-100);
+		Host.Step();
+		summoner.revivalSpeedUp.displayTime.finalTime = DateTime.Now;
+		DiamondManager.Award(15);
+		Host.Step();
+		summoner.UseButton();
+		Host.Run(0.2f);
+		Assert.Equal(20, DiamondManager.amount);
 		Assert.Single(Pets());
 	}
 }
