@@ -598,15 +598,11 @@ public partial class CraftingOutputSlotSpeedUp : CraftingOutputSlot
             {
                 if (UICamera.currentTouchID == -1)
                 {
-                    count = available.topStack;
+                    count = Mathf.Min(count, available.topStack);
                 }
                 else if (UICamera.currentTouchID == -3 /*Right Mouse || RB Button*/)
                 {
-                    count = available.halfStack;
-                }
-                else
-                {
-                    count = available.count;
+                    count = Mathf.Min(count, available.halfStack);
                 }
             }
 

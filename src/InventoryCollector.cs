@@ -33,7 +33,7 @@ public class InventoryCollector : MonoBehaviour {
 
 	/// <summary>
 	/// Uses up that many units: of the stack's durability, for an item that has one, else of its
-	/// count. False when the inventory has none.
+	/// count, and tallies them as consumed. False when the inventory has none.
 	/// </summary>
 	public bool Consume(string name, int data, int count) {
 		InvGameItem stack = items.FirstOrDefault(i => i.name == name && i.data == data);
@@ -48,6 +48,7 @@ public class InventoryCollector : MonoBehaviour {
 			stack.count -= count;
 		}
 		items.RemoveAll(i => i.count <= 0);
+		StatsCollector.Add("Consumed " + name, count);
 		return true;
 	}
 

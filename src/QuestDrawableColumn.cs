@@ -4,6 +4,7 @@ using System.Linq;
 /// A step's drawables, a line each, shown in the quest window and kept on the HUD's quest tracker.
 /// </summary>
 public class QuestDrawableColumn {
+	static QuestDrawableColumn persisting;
 	readonly string text;
 
 	QuestDrawableColumn(QuestXml.NodeDrawable[] drawables) {
@@ -22,10 +23,16 @@ public class QuestDrawableColumn {
 	}
 
 	public void ShowPersists() {
+		persisting = this;
 		QuestManager.instance.tracker.text = text;
 	}
 
+	/// <summary>
+	/// Clears the tracker unless another column has been shown there since.
+	/// </summary>
 	public void ClearPersist() {
-		QuestManager.instance.tracker.text = "";
+		if (persisting == this) {
+			QuestManager.instance.tracker.text = "";
+		}
 	}
 }

@@ -107,6 +107,7 @@ public class QuestManager : MonoBehaviour {
 		GameObject button = Instantiate(optionTemplate);
 		button.name = "option " + optionsTable.transform.childCount;
 		button.transform.parent = optionsTable.transform;
+		button.SetActive(true);
 		button.GetComponent<UILabel>().text = text;
 		var message = button.GetComponent<UIButtonMessage>();
 		message.target = gameObject;

@@ -80,7 +80,7 @@ public class RecipeBookList : MonoBehaviour {
     first = transform.GetChild(0).gameObject;
     first.GetComponentInChildren<UICheckbox>().startsChecked = true;
     first.GetComponent<UIAutoButtonKey>().defaultSelected = true;
-    lastRadio = groups.First().ToString();
+    lastRadio = groups.First(v => v != InvBaseItem.CreativeCategory.Hide).ToString();
 
     if (first != null) {
       UIAutoButtonKey.currentDefault = first.GetComponent<UIAutoButtonKey>();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -32,13 +33,14 @@ public class BookTests : Scene {
 	}
 
 	[Fact]
-	public void TheRecipeBookListsCategoriesAndShowsTheChosenOnesRecipesUnlockedFirst() {
+	public void TheRecipeBookListsCategoriesButHideAndShowsTheFirstOrChosenOnesRecipesUnlockedFirstCountingItemsByName() {
 		Cursor();
 		var manager = RecipeTests.Recipes();
+		manager.categorized = manager.categorized.Prepend(new KeyValuePair<Category, List<Recipe>>(Category.Hide, new List<Recipe>())).ToDictionary(p => p.Key, p => p.Value);
 		var book = new GameObject("Book").AddComponent<RecipeBook>();
 		book.gameObject.AddComponent<UITable>();
 		book.inventory = new GameObject("Inventory").AddComponent<InventoryCollector>();
-		book.inventory.items.Add(InvDatabase.CreateItem("Wood", 0, 1));
+		book.inventory.items.Add(InvDatabase.CreateItem("Wood", 2, 1));
 		book.template = new GameObject("Recipe");
 		book.template.AddComponent<UIPanel>();
 		var display = book.template.AddComponent<DisplayRecipe>();

@@ -87,11 +87,7 @@ public class CraftingTests : Scene {
 		Assert.Contains(location, MasterDatabase.furnaceLocation.Keys);
 		Assert.Contains("5x Glass", Assert.Single(Notify.message.Values).text);
 		Assert.True(PlayerPrefs.HasKey("CraftsFurnace"));
-		station.SetActive(false);
-		slot.storage.start = slot.storage.start.AddMinutes(-7);
-		station.SetActive(true);
-		Host.Step();
-		Host.Step();
+		ReopenLater();
 		Assert.Equal(3, slot.observedItem.count);
 		Assert.Equal(6, slot.grid[0, 0].count);
 
@@ -107,6 +103,27 @@ public class CraftingTests : Scene {
 		UICamera.currentTouchID = 0;
 		slot.OnClick();
 		Assert.Null(UIItemSlot.mDraggedItem);
+		Assert.Equal(1, slot.observedItem.count);
+	}
+
+	/// <summary>Closing the station and opening it again when two crafts have ended since.</summary>
+	void ReopenLater() {
+		station.SetActive(false);
+		slot.storage.start = slot.storage.start.AddMinutes(-7);
+		station.SetActive(true);
+		Host.Step();
+		Host.Step();
+	}
+
+	[Fact]
+	public void AMouseDragTakesTheCraftedItemsAndLeavesTheBatchInProgress() {
+		Station(Data("Recipes", "Furnace", "Blocks", "glass.xml"));
+		Open(10);
+		ReopenLater();
+		UICamera.currentTouchID = -1;
+		slot.OnDrag(new Vector2(10, 0));
+		UICamera.currentTouchID = 0;
+		Assert.Equal(2, UIItemSlot.mDraggedItem.count);
 		Assert.Equal(1, slot.observedItem.count);
 	}
 

@@ -24,7 +24,7 @@ public class QuestTests : Scene {
 		manager.infoContent = Label("Info");
 		manager.tracker = Label("Tracker");
 		manager.optionsTable = new GameObject("Options").AddComponent<UITable>();
-		manager.optionTemplate = new GameObject("Option");
+		manager.optionTemplate = Inactive("Option");
 		manager.optionTemplate.AddComponent<UILabel>();
 		manager.optionTemplate.AddComponent<UIButtonMessage>();
 		go.SetActive(true);
@@ -53,7 +53,7 @@ public class QuestTests : Scene {
 	}
 
 	[Fact]
-	public void TheSmithsQuestRunsFromItsIntroThroughEachKindOfStepToItsEnd() {
+	public void TheSmithsQuestRunsFromItsIntroThroughEachKindOfStepToItsEndTrackingTheCurrentStep() {
 		TalkToSmith();
 		Shows("Hello, traveller.", "Yes");
 		Choose("Yes");
@@ -67,14 +67,16 @@ public class QuestTests : Scene {
 
 		Done(() => inventory.Collect("Wood", 0, 2));
 		Shows("Thank you for the wood.", "Here it is");
+		Assert.Equal("Award: 2 Stick", manager.tracker.text);
 		Choose("Here it is");
 		Assert.Equal(2, inventory.Count("Stick"));
 		Shows("Craft four torches.", "Done");
 		Assert.Equal("Recipe: Torch (Table)", manager.drawablesContent.text);
 		Done(() => inventory.Collect("Torch", 0, 4));
 		Choose("Done");
-		Done(() => StatsCollector.Add("Consumed Flower"));
-		Shows("Tasty?", "Yes");
+		inventory.Collect("Fuel", 0, 1);
+		Done(() => inventory.Consume("Fuel", 0, 1));
+		Shows("Runs well?", "Yes");
 		Choose("Yes");
 		Done(() => StatsCollector.Add("Killed Zombie"));
 		Choose("Done");
