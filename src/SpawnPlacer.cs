@@ -1,19 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Places what is spawned: at reach along the ray it is given, with its sound.
+/// Places what is spawned: at its reach ahead of the player, with its sound. It receives the
+/// summoner's Placed and Placing messages.
 /// </summary>
 public class SpawnPlacer : MonoBehaviour {
 	public float reach = 3;
 	public AudioClip placeSound;
-	public Vector3 target;
-	public bool placing;
 
 	void Placed(Ray ray) {
-		target = ray.origin + ray.direction * reach;
 	}
 
 	void Placing() {
-		placing = true;
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -110,15 +111,20 @@ public class InterfaceTests : Scene {
 	}
 
 	[Fact]
-	public void TheSeedFieldIsFilledWithAFreshKeyWhenEnabled() {
+	public void TheSeedFieldIsFilledWithAFreshKeyOfAnyLettersAndDigitsWhenEnabled() {
 		var go = Inactive("Seed");
 		var seed = go.AddComponent<UIInputSeed>();
 		seed.label = go.AddComponent<UILabel>();
 		go.SetActive(true);
 		string first = seed.label.text;
-		Assert.Matches("^[a-zA-Z0-9 ]{15}$", first);
-		seed.enabled = false;
-		seed.enabled = true;
+		var seen = new HashSet<char>(first);
+		for (int i = 0; i < 300; i++) {
+			seed.enabled = false;
+			seed.enabled = true;
+			Assert.Matches("^[a-zA-Z0-9]{15}$", seed.label.text);
+			seen.UnionWith(seed.label.text);
+		}
+		Assert.Equal(62, seen.Count);
 		Assert.NotEqual(first, seed.label.text);
 	}
 

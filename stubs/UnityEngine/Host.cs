@@ -35,7 +35,6 @@ namespace UnityEngine {
 		internal static double now, unscaled;
 		public static float time { get { return (float)now; } }
 		public static float unscaledTime { get { return (float)unscaled; } }
-		public static float realtimeSinceStartup { get { return (float)unscaled; } }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;

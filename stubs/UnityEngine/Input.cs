@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public enum KeyCode { None, UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, LeftControl }
 
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorLockMode { None, Locked }
 
 	public static class Input {
 		public static Vector3 mousePosition;
