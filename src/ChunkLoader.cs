@@ -132,7 +132,7 @@ public class ChunkLoader : MonoBehaviour
             this.chunk.OnUpdateBlock -= blockUpdated;
         }
         this.chunk = chunk;
-        if (this.chunk != null)
+        if (this.chunk != null && isActiveAndEnabled)
         {
             this.chunk.OnUpdateBlock += blockUpdated;
         }
@@ -309,7 +309,7 @@ public class ChunkLoader : MonoBehaviour
 
     private void TickSpawner(Block block, int lx, int ly, int lz)
     {
-        if (Inventory.isPaused)
+        if (Inventory.isPaused || mobManager == null)
         {
             return;
         }
@@ -374,10 +374,10 @@ public class ChunkLoader : MonoBehaviour
 
     internal void Clear()
     {
+        StopAllCoroutines();
         if (filter.sharedMesh != null)
         {
             UnityEngine.Object.Destroy(filter.sharedMesh);
-            StopAllCoroutines();
         }
         if (fireMeshFilter.sharedMesh != null)
         {

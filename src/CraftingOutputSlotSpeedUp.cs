@@ -139,9 +139,11 @@ public partial class CraftingOutputSlotSpeedUp : CraftingOutputSlot
         maxCraftAmount = 0;
         didInit = false;
 
-        // Paired with the removals in OnDisable; each enable adds the handlers once and each
-        // disable removes them.
+        // Paired with the removals in OnDisable; removed first, so each handler is added once
+        // however often this runs.
+        speedUp.OnPurchase -= OnPurchase;
         speedUp.OnPurchase += OnPurchase;
+		timedFill.OnComplete -= OnComplete;
 		timedFill.OnComplete += OnComplete;
 
         available = storage.output;

@@ -32,11 +32,12 @@ public class PlaceAnimation : MonoBehaviour
     void Update()
     {
 
-        // Any dig progress over 1 percent picks a random dig clip each frame; the arrays must not
-        // be empty or indexing fails.
+        // Any dig progress over 1 percent picks a random dig clip whenever none plays, so each plays
+        // through; the arrays must not be empty or indexing fails.
         if (digger != null && digger.percentage > 0.01f)
         {
-            animation.CrossFade(digAnimationName[Random.Range(0, digAnimationName.Length)], 0.1f);
+            if (!System.Array.Exists(digAnimationName, animation.IsPlaying))
+                animation.CrossFade(digAnimationName[Random.Range(0, digAnimationName.Length)], 0.1f);
         }
         else
         {

@@ -9,10 +9,12 @@ public class PlayerStatistics : MonoBehaviour {
 	public UILabel daysPassed;
 
 	public void OnEnable () {
-		// This subscription is added on every enable and never removed, so enabling the panel
-		// again adds another handler.
 		experience.LvlUpAction += CollectStats;
 		CollectStats();
+	}
+
+	public void OnDisable () {
+		experience.LvlUpAction -= CollectStats;
 	}
 	
 	public void CollectStats () 

@@ -32,7 +32,7 @@ public class QuestStepNode {
 						if(desc == null) desc = new Dictionary<string, string>();
 						desc[dialog.lang] = Helper.TrimText(dialog.text);
 					} else {
-						desc = intro;
+						if(desc == null) desc = new Dictionary<string, string>();
 						desc[dialog.lang] = intro[dialog.lang];
 					}
 				} else if(dialog is QuestXml.Finish) {

@@ -290,7 +290,7 @@ public class RecipeManager : MonoBehaviour {
   //Used for NPCQuest
   public Recipe search(string name, bool clone = true) {
     foreach(Recipe recipe in recipeList) {
-      if (recipe.name == name) return clone ? searchMatcher(recipe) : recipe;
+      if (recipe.name == name) return clone ? recipe.Clone() : recipe;
     }
     return null;
   }

@@ -62,7 +62,7 @@ public class SubmarineTool : MonoBehaviour {
 	}
 	
 	void OnDisable(){
-		
+		StopAllCoroutines();
 		if ( audioSource != null )
 			audioSource.Stop(); 
 		if ( motor != null ){

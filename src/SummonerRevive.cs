@@ -59,7 +59,7 @@ public class SummonerRevive : Summoner
             // When both experiments are set, the cost variant replaces the minutes variant.
             revivalSpeedUp.variant = experimentCost.Variant;
         }
-        // Quarters the configured minutes: 60 becomes 15.
+        // Quarters the configured minutes while enabled: 60 becomes 15; OnDisable gives them back.
         revivalMinutes *= 0.25;
 
         base.OnEnable();
@@ -71,6 +71,7 @@ public class SummonerRevive : Summoner
     protected override void OnDisable()
     {
         base.OnDisable();
+        revivalMinutes *= 4;
         if (revivalSpeedUp != null)
         {
             revivalSpeedUp.OnPurchase -= OnPurchase;

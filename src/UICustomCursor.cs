@@ -183,11 +183,14 @@ public class UICustomCursor : MonoBehaviour
 		StartCoroutine(DelayDeltaCheck());
 	}
 
+	private int deltaChecks;
+
 	private IEnumerator DelayDeltaCheck()
 	{
 		allowDelta = false;
+		int check = ++deltaChecks;
 		yield return new WaitForSeconds(1f);
-		allowDelta = true;
+		allowDelta = check == deltaChecks;
 	}
 
 	public static void SetPosition(GameObject obj)

@@ -12,11 +12,13 @@ public class ChunkTests : Scene {
 	GameObject door, explosion, zombie;
 
 	/// <summary>The game scene's terrain, with its chunk prefab and the mob manager.</summary>
-	void PlayWorld() {
+	void PlayWorld(bool withMobs = true) {
 		new GameObject("Menu").AddComponent<WorldManager>().Create("Ticks", "1", WorldMode.Normal);
 		UnityEngine.Random.InitState(7);
-		var mobs = new GameObject("Mobs") { tag = "MOBManager" }.AddComponent<MOBManagement>();
-		mobs.prefabs = new[] { zombie = new GameObject("Zombie") };
+		if (withMobs) {
+			var mobs = new GameObject("Mobs") { tag = "MOBManager" }.AddComponent<MOBManagement>();
+			mobs.prefabs = new[] { zombie = new GameObject("Zombie") };
+		}
 		var go = new GameObject("Terrain") { tag = "Terrain" };
 		go.AddComponent<FGWorker>();
 		terrain = go.AddComponent<TerrainLoader>();
@@ -88,6 +90,15 @@ public class ChunkTests : Scene {
 		var blasts = Clones(explosion);
 		Assert.NotEmpty(blasts);
 		Assert.All(blasts, b => Assert.Equal(new Vector3(3, 3, 3), b.transform.position));
+
+		// A loader shown while inactive and then activated ticks each change once.
+		Loader().gameObject.SetActive(false);
+		world[6, 3, 3] = new Block(BlockTypes.Rock);
+		Host.Step();
+		Loader().gameObject.SetActive(true);
+		world[9, 3, 3] = new Block(BlockTypes.TNT, 1);
+		Host.Run(BlockType.Fuse * 1.3f + 0.2f);
+		Assert.Single(Clones(explosion), b => b.transform.position == new Vector3(9, 3, 3));
 	}
 
 	[Fact]
@@ -102,6 +113,18 @@ public class ChunkTests : Scene {
 		var spawned = Clones(zombie);
 		Assert.Equal(4 * 3, spawned.Length);
 		Assert.All(spawned, z => Assert.InRange(z.transform.position.y, 13, 31));
+	}
+
+	[Fact]
+	public void WithoutAMobManagerSpawnersSpawnNothingAndTheChunkKeepsTicking() {
+		PlayWorld(false);
+		for (int x = 0; x < Chunk.Size; x++)
+			for (int z = 0; z < Chunk.Size; z++)
+				world[x, 20, z] = new Block(BlockTypes.Spawner, (byte)MOBTypes.Zombie);
+		world[5, 5, 5] = new Block(BlockTypes.Water);
+		Host.Run(BlockType.LiquidDelay * 1.3f + 0.2f);
+		Assert.Equal(BlockTypes.Water, world[5, 4, 5].type);
+		Assert.DoesNotContain("Exception", Log);
 	}
 
 	[Fact]

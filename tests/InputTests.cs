@@ -116,7 +116,7 @@ public class InputTests : Scene {
 		var animation = go.AddComponent<Animation>();
 		var place = go.AddComponent<PlaceAnimation>();
 		place.placeAnimationName = new[] { "place" };
-		place.digAnimationName = new[] { "dig" };
+		place.digAnimationName = new[] { "dig", "chop" };
 		place.idleAnimationName = "idle";
 		var player = new GameObject("Player");
 		var digger = player.AddComponent<Digger>();
@@ -126,7 +126,10 @@ public class InputTests : Scene {
 		Assert.True(animation.IsPlaying("idle"));
 		digger.percentage = 0.5f;
 		Host.Step();
-		Assert.True(animation.IsPlaying("dig") && animation.IsPlaying("idle"));
+		var dig = animation.IsPlaying("dig") ? "dig" : "chop";
+		Assert.True(animation.IsPlaying(dig) && animation.IsPlaying("idle"));
+		Host.Run(0.5f);
+		Assert.True(animation.IsPlaying(dig));
 		digger.percentage = 0;
 		go.SendMessage("PlaceAnim");
 		Assert.True(animation.IsPlaying("place"));

@@ -314,6 +314,11 @@ public class PlayerTests : Scene {
 		Assert.Equal(new[] { "1", "0 / 100", "3" }, new[] { statistics.currentLevel.text, statistics.experienceStats.text, statistics.daysPassed.text });
 		statistics.experience.AddExp(120);
 		Assert.Equal(new[] { "2", "20 / 200" }, new[] { statistics.currentLevel.text, statistics.experienceStats.text });
+		go.SetActive(false);
+		statistics.experience.AddExp(200);
+		Assert.Equal("2", statistics.currentLevel.text);
+		go.SetActive(true);
+		Assert.Equal(new[] { "3", "20 / 300" }, new[] { statistics.currentLevel.text, statistics.experienceStats.text });
 	}
 
 	static UILabel Label(string name) {

@@ -12,7 +12,7 @@ public class QuestTests : Scene {
 	}
 
 	/// <summary>The quest window and the player's inventory; the NPC then gives its quest.</summary>
-	void TalkToSmith(string at = null) {
+	void TalkToSmith(string at = null, TextAsset quest = null) {
 		Items();
 		inventory = new GameObject("Inventory") { tag = "Inventory" }.AddComponent<InventoryCollector>();
 		var go = Inactive("Quests");
@@ -29,7 +29,7 @@ public class QuestTests : Scene {
 		manager.optionTemplate.AddComponent<UIButtonMessage>();
 		go.SetActive(true);
 		if (at != null) CharPrefs.Current().SetString("Quest Tools of the trade", at);
-		manager.StartQuest(Data("Quests", "smith.xml"));
+		manager.StartQuest(quest ?? Data("Quests", "smith.xml"));
 	}
 
 	string[] Options() {
@@ -124,6 +124,17 @@ public class QuestTests : Scene {
 		Assert.Equal("Hilfst du mir?", manager.questContent.text);
 		manager.quest.GoTo("hello");
 		Assert.Equal("Will you help me?", manager.questContent.text);
+	}
+
+	[Fact]
+	public void ADescThatIsTheIntroKeepsTheIntrosTextsApartFromItsOwn() {
+		T.currentLanguage = T.Language.de;
+		TalkToSmith(null, new TextAsset("<quest title=\"Echo\" npc=\"Smith\"><step id=\"a\"><intro>Hello.</intro>" +
+			"<desc intro=\"yes\" /><desc lang=\"de\">Hallo.</desc><option text=\"Yes\" to=\"#end\" /></step></quest>"));
+		Shows("Hello.", "Yes");
+		Choose("Yes");
+		T.currentLanguage = T.Language.en;
+		Assert.Equal("Hallo.", manager.questContent.text);
 	}
 
 	[Fact]

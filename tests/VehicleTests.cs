@@ -222,6 +222,8 @@ public class VehicleTests : Scene {
 		Assert.Equal("Not enough Fuel!", hud.text);
 		suit.enabled = false;
 		Assert.Equal(new[] { 2f, 10f }, new[] { motor.swimming.gravity, breathe.regen.baseMaxValue });
+		Host.Run(2);
+		Assert.Equal(new[] { 2f, 10f }, new[] { motor.swimming.gravity, breathe.regen.baseMaxValue });
 	}
 
 	SummonerRevive summoner;
@@ -293,6 +295,7 @@ public class VehicleTests : Scene {
 		Host.Run(0.2f);
 		Assert.Single(Pets()).GetComponent<PetHealth>().AddjustCurrentHealth(-100);
 		Host.Step();
+		Assert.InRange((DateTime.Parse(CharPrefs.Current().GetString("Summon wolf")) - DateTime.Now).TotalMinutes, 14, 15);
 		summoner.revivalSpeedUp.displayTime.finalTime = DateTime.Now;
 		DiamondManager.Award(15);
 		Host.Step();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Blocksters.MathLib;
@@ -149,7 +150,16 @@ public class WorldTests : Scene {
 	[Fact]
 	public void TheInstallVersionComesFromTheVersionTextOnceAndIsKept() {
 		var version = Version("9.3.1-beta");
-		Assert.Equal(9.3f, InstallVersion.Get());
+		var culture = CultureInfo.CurrentCulture;
+		var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try {
+			Assert.Equal(9.3f, InstallVersion.Get());
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		version.worldManager.Create("Later", "1", WorldMode.Normal);
 		Assert.Equal(9.3f, InstallVersion.Get());
 	}
