@@ -198,7 +198,7 @@ public class ChunkLoader : MonoBehaviour
         }
         Quaternion quaternion = Quaternion.Euler(0f, angle, 0f);
         GameObject model = modelTemplate[index];
-        GameObject loaded = (GameObject)UnityEngine.Object.Instantiate(model, new Vector3(x + 0.5f, y + 0.5f, z + 0.5f), quaternion);
+        GameObject loaded = UnityEngine.Object.Instantiate(model, new Vector3(x + 0.5f, y + 0.5f, z + 0.5f), quaternion);
         loaded.transform.parent = this.transform;
         // Set again after parenting so the model sits at the block centre relative to the chunk,
         // not at the chunk-local coordinates in world space.

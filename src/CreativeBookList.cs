@@ -39,7 +39,7 @@ public class CreativeBookList : MonoBehaviour {
     
     foreach (var v in System.Enum.GetValues(typeof(InvBaseItem.CreativeCategory))) {
       if (v.ToString() != "Hide") {
-        GameObject prefabItem = Instantiate(prefab) as GameObject;
+        GameObject prefabItem = Instantiate(prefab);
         prefabItem.transform.parent = transform;
         prefabItem.transform.localPosition = new Vector3(offsetCol, -offsetRow, 0);
         prefabItem.transform.localScale = Vector3.one;

@@ -100,7 +100,7 @@ public class QuestStepFinish : QuestStep {
 	public static void CreateOptionals(QuestXml.Step step, QuestXml.DialogOptions dialog){
 		if(dialog.append != null){
 			if(dialog.append.info != null){
-				step.info.nodes = Helper.AppendArray ((QuestXml.NodeDrawable[])step.info.nodes, dialog.append.info.nodes);
+				step.info.nodes = Helper.AppendArray (step.info.nodes, dialog.append.info.nodes);
 			}
 			if(dialog.append.drawables != null){
 				step.drawables = Helper.AppendArray (step.drawables, dialog.append.drawables);

@@ -34,7 +34,7 @@ public class RecipeBook : MonoBehaviour {
       GameObject prefab;
 
       if (!recipe.locked) {
-        prefab = Instantiate(template) as GameObject;
+        prefab = Instantiate(template);
         // Names beginning "a_" and "z_" place unlocked entries before locked ones when the table
         // sorts by name.
         prefab.name = "a_recipe";
@@ -42,7 +42,7 @@ public class RecipeBook : MonoBehaviour {
         // The copy's own UIPanel is removed so the entry is drawn by the book's panel.
         DestroyImmediate(prefab.GetComponent<UIPanel>());
       } else {
-        prefab = Instantiate(lockedTemplate) as GameObject;
+        prefab = Instantiate(lockedTemplate);
         prefab.name = "z_recipe";
         prefab.GetComponent<DisplayLockedRecipe>().ShowRecipe(recipe);
       }

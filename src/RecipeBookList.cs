@@ -42,7 +42,7 @@ public class RecipeBookList : MonoBehaviour {
 
     foreach (InvBaseItem.CreativeCategory v in groups) {
       if (v == InvBaseItem.CreativeCategory.Hide) continue;
-      GameObject prefabItem = Instantiate(prefab) as GameObject;
+      GameObject prefabItem = Instantiate(prefab);
       prefabItem.transform.parent = transform;
       prefabItem.transform.localPosition = new Vector3(offsetCol, -offsetRow, 0);
       prefabItem.transform.localScale = Vector3.one;

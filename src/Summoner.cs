@@ -135,7 +135,7 @@ public class Summoner : MonoBehaviour {
     {
         // Blocks further button presses until the effect has played and the pet is removed.
         isSpawning = true;
-        GameObject sumgo = (GameObject)Instantiate(summonEffect, position, rotation);
+        GameObject sumgo = Instantiate(summonEffect, position, rotation);
         yield return new WaitForEndOfFrame();
         sumgo.SetActive(true);
         NGUITools.PlaySound(placer.placeSound);
@@ -169,7 +169,7 @@ public class Summoner : MonoBehaviour {
         ResourceRequest resourceLoading = Resources.LoadAsync(type.ToString()+ "/"+prefabName);
         yield return resourceLoading;
 
-        GameObject sumgo = (GameObject)Instantiate(summonEffect, position, rotation);
+        GameObject sumgo = Instantiate(summonEffect, position, rotation);
         yield return new WaitForEndOfFrame();
 
         // Pet and effect are created hidden and shown on later frames, effect first, then the pet.

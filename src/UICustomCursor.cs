@@ -393,7 +393,7 @@ public class UICustomCursor : MonoBehaviour
 		{
 			// GUI space grows downward, so y is flipped. Size scales by aspect and cursorSize,
 			// e.g. 32 px at aspect 1.78 draws about 57 px.
-			GUI.DrawTexture(new Rect(_position.x, 0f - _position.y + (float)Screen.height, _size.x * Camera.current.aspect * cursorSize, _size.y * Camera.current.aspect * cursorSize), _image);
+			GUI.DrawTexture(new Rect(_position.x, Screen.height - _position.y, _size.x * Camera.current.aspect * cursorSize, _size.y * Camera.current.aspect * cursorSize), _image);
 		}
 	}
 
@@ -448,12 +448,12 @@ public class UICustomCursor : MonoBehaviour
 		float num = clipRange.z;
 		if (num <= 0f)
 		{
-			num = (float)Screen.width * 0.5f;
+			num = Screen.width * 0.5f;
 		}
 		float num2 = clipRange.w;
 		if (num2 <= 0f)
 		{
-			num2 = (float)Screen.height * 0.5f;
+			num2 = Screen.height * 0.5f;
 		}
 		Vector3 vector2 = new Vector3(num, num2, 0f) * 0.5f;
 		vector2.Scale(panel.transform.lossyScale);
