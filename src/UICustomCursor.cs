@@ -46,7 +46,7 @@ public class UICustomCursor : MonoBehaviour
 		set
 		{
 			_image = value;
-			_size = ((!(_image != null)) ? Vector2.zero : new Vector2(_image.width, _image.height));
+			_size = _image != null ? new Vector2(_image.width, _image.height) : Vector2.zero;
 			if (_image != null)
 			{
 				Cursor.visible = false;
@@ -122,7 +122,7 @@ public class UICustomCursor : MonoBehaviour
 		set
 		{
 			_locked = value;
-			Cursor.lockState = ((!_locked) ? CursorLockMode.None : CursorLockMode.Locked);
+			Cursor.lockState = _locked ? CursorLockMode.Locked : CursorLockMode.None;
 			if (!_locked)
 			{
 				// float.MinValue parks the cursor far off screen, so IsPointOver fails for every
@@ -209,64 +209,64 @@ public class UICustomCursor : MonoBehaviour
 				current.StartCoroutine(current.SetPositionCoroutine());
 			}
 			selection = obj;
-			Vector3 vector = ToScreenSpace(selection);
+			Vector3 screenPosition = ToScreenSpace(selection);
 			UIDraggablePanel draggablePanel = NGUITools.FindInParents<UIDraggablePanel>(selection);
 			// Scrolls the list only when it is at rest and the selection lies outside its clip
 			// area.
-			if (draggablePanel != null && draggablePanel.panel != null && !draggablePanel.isMoving && !IsPointOver(draggablePanel.panel, vector))
+			if (draggablePanel != null && draggablePanel.panel != null && !draggablePanel.isMoving && !IsPointOver(draggablePanel.panel, screenPosition))
 			{
 				CenterPanelOver(selection, draggablePanel);
 			}
-			current.Position = vector;
+			current.Position = screenPosition;
 		}
 	}
 
 	private static void LostSelection(UIAutoButtonKey selection)
 	{
 		GameObject gameObject = selection.gameObject;
-		UIDraggablePanel uIDraggablePanel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
-		if (uIDraggablePanel == null)
+		UIDraggablePanel draggablePanel = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
+		if (draggablePanel == null)
 		{
 			return;
 		}
-		if (uIDraggablePanel.panel == null)
+		if (draggablePanel.panel == null)
 		{
 			return;
 		}
-		Vector4 clipRange = uIDraggablePanel.panel.clipRange;
-		Transform cachedTransform = uIDraggablePanel.panel.cachedTransform;
+		Vector4 clipRange = draggablePanel.panel.clipRange;
+		Transform cachedTransform = draggablePanel.panel.cachedTransform;
 		Vector3 localPosition = cachedTransform.localPosition;
 		localPosition.x += clipRange.x;
 		localPosition.y += clipRange.y;
 		localPosition = cachedTransform.parent.TransformPoint(localPosition);
 		// The panel's clip centre in world space, shifted against its pending momentum; the
 		// momentum is then cleared.
-		Vector3 vector = localPosition - uIDraggablePanel.currentMomentum * (uIDraggablePanel.momentumAmount * 0.1f);
-		uIDraggablePanel.currentMomentum = Vector3.zero;
-		float num = float.MaxValue;
+		Vector3 center = localPosition - draggablePanel.currentMomentum * (draggablePanel.momentumAmount * 0.1f);
+		draggablePanel.currentMomentum = Vector3.zero;
+		float nearestDistance = float.MaxValue;
 		Transform transform = gameObject.transform;
-		Transform transform2 = transform;
+		Transform nearest = transform;
 		// Nearest child to that point; with no children the object itself stays the pick.
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
-			float num2 = Vector3.SqrMagnitude(child.position - vector);
-			if (num2 < num)
+			float distance = Vector3.SqrMagnitude(child.position - center);
+			if (distance < nearestDistance)
 			{
-				num = num2;
-				transform2 = child;
+				nearestDistance = distance;
+				nearest = child;
 			}
 		}
-		if (transform2 != null)
+		if (nearest != null)
 		{
-			Vector3 vector2 = cachedTransform.InverseTransformPoint(transform2.position);
-			Vector3 vector3 = cachedTransform.InverseTransformPoint(localPosition);
-			Vector3 vector4 = vector2 - vector3;
+			Vector3 nearestLocal = cachedTransform.InverseTransformPoint(nearest.position);
+			Vector3 centerLocal = cachedTransform.InverseTransformPoint(localPosition);
+			Vector3 offset = nearestLocal - centerLocal;
 			// Horizontal lists are checked before vertical; the arrow key sent depends on which
 			// side of the centre the nearest child lies.
-			if (uIDraggablePanel.scale.x != 0f)
+			if (draggablePanel.scale.x != 0f)
 			{
-				if (vector4.x > 0f)
+				if (offset.x > 0f)
 				{
 					selection.ActivateKey(KeyCode.LeftArrow);
 				}
@@ -275,9 +275,9 @@ public class UICustomCursor : MonoBehaviour
 					selection.ActivateKey(KeyCode.RightArrow);
 				}
 			}
-			else if (uIDraggablePanel.scale.y != 0f)
+			else if (draggablePanel.scale.y != 0f)
 			{
-				if (vector4.y > 0f)
+				if (offset.y > 0f)
 				{
 					selection.ActivateKey(KeyCode.DownArrow);
 				}
@@ -297,43 +297,43 @@ public class UICustomCursor : MonoBehaviour
 		localPosition.x += clipRange.x;
 		localPosition.y += clipRange.y;
 		localPosition = cachedTransform.parent.TransformPoint(localPosition);
-		Vector3 vector = localPosition - drag.currentMomentum * (drag.momentumAmount * 0.1f);
+		Vector3 center = localPosition - drag.currentMomentum * (drag.momentumAmount * 0.1f);
 		drag.currentMomentum = Vector3.zero;
-		float num = float.MaxValue;
+		float nearestDistance = float.MaxValue;
 		Transform transform = obj.transform;
-		Transform transform2 = transform;
+		Transform nearest = transform;
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			Transform child = transform.GetChild(i);
-			float num2 = Vector3.SqrMagnitude(child.position - vector);
-			if (num2 < num)
+			float distance = Vector3.SqrMagnitude(child.position - center);
+			if (distance < nearestDistance)
 			{
-				num = num2;
-				transform2 = child;
+				nearestDistance = distance;
+				nearest = child;
 			}
 		}
-		if (transform2 != null)
+		if (nearest != null)
 		{
-			Vector3 vector2 = cachedTransform.InverseTransformPoint(transform2.position);
-			Vector3 vector3 = cachedTransform.InverseTransformPoint(localPosition);
-			Vector3 vector4 = vector2 - vector3;
+			Vector3 nearestLocal = cachedTransform.InverseTransformPoint(nearest.position);
+			Vector3 centerLocal = cachedTransform.InverseTransformPoint(localPosition);
+			Vector3 offset = nearestLocal - centerLocal;
 			// Axes the panel cannot scroll on are zeroed, so the spring only moves along draggable
 			// axes.
 			if (drag.scale.x == 0f)
 			{
-				vector4.x = 0f;
+				offset.x = 0f;
 			}
 			if (drag.scale.y == 0f)
 			{
-				vector4.y = 0f;
+				offset.y = 0f;
 			}
 			if (drag.scale.z == 0f)
 			{
-				vector4.z = 0f;
+				offset.z = 0f;
 			}
 			// Moves the panel by the negative offset, bringing the nearest child to the clip
 			// centre, with spring strength 8.
-			SpringPanel.Begin(drag.gameObject, cachedTransform.localPosition - vector4, 8f);
+			SpringPanel.Begin(drag.gameObject, cachedTransform.localPosition - offset, 8f);
 		}
 	}
 
@@ -414,15 +414,15 @@ public class UICustomCursor : MonoBehaviour
 
 	public static Vector3 ToScreenSpace(GameObject obj)
 	{
-		Camera componentInParent = obj.GetComponentInParent<Camera>();
-		if (componentInParent == null)
+		Camera parentCamera = obj.GetComponentInParent<Camera>();
+		if (parentCamera == null)
 		{
 			return Vector3.zero;
 		}
 		// World centre of the BoxCollider, which obj must have. With no Camera in its parents this
 		// returns zero.
 		Vector3 position = obj.transform.position + obj.transform.localToWorldMatrix.MultiplyVector(obj.GetComponent<BoxCollider>().center);
-		return componentInParent.WorldToScreenPoint(position);
+		return parentCamera.WorldToScreenPoint(position);
 	}
 
 	public static bool IsOver(UIPanel panel)
@@ -442,24 +442,23 @@ public class UICustomCursor : MonoBehaviour
 			return false;
 		}
 		Vector4 clipRange = panel.clipRange;
-		Vector3 vector = panel.transform.position + panel.transform.localToWorldMatrix.MultiplyVector(new Vector3(clipRange.x, clipRange.y, 0f));
+		Vector3 center = panel.transform.position + panel.transform.localToWorldMatrix.MultiplyVector(new Vector3(clipRange.x, clipRange.y, 0f));
 		// An unclipped panel has zero size here and falls back to half the screen, e.g. 1920 gives
 		// 960, so a half-extent of 480.
-		float num = clipRange.z;
-		if (num <= 0f)
+		float width = clipRange.z;
+		if (width <= 0f)
 		{
-			num = Screen.width * 0.5f;
+			width = Screen.width * 0.5f;
 		}
-		float num2 = clipRange.w;
-		if (num2 <= 0f)
+		float height = clipRange.w;
+		if (height <= 0f)
 		{
-			num2 = Screen.height * 0.5f;
+			height = Screen.height * 0.5f;
 		}
-		Vector3 vector2 = new Vector3(num, num2, 0f) * 0.5f;
-		vector2.Scale(panel.transform.lossyScale);
-		Vector3 vector3 = UICamera.currentCamera.WorldToScreenPoint(vector - vector2);
-		Vector3 vector4 = UICamera.currentCamera.WorldToScreenPoint(vector + vector2);
-		bool result = position.x >= vector3.x && position.y >= vector3.y && position.x <= vector4.x && position.y <= vector4.y;
-		return result;
+		Vector3 extents = new Vector3(width, height, 0f) * 0.5f;
+		extents.Scale(panel.transform.lossyScale);
+		Vector3 min = UICamera.currentCamera.WorldToScreenPoint(center - extents);
+		Vector3 max = UICamera.currentCamera.WorldToScreenPoint(center + extents);
+		return position.x >= min.x && position.y >= min.y && position.x <= max.x && position.y <= max.y;
 	}
 }
