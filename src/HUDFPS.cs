@@ -88,10 +88,7 @@ public class HUDFPS : MonoBehaviour {
 			p.y = p.z;
 			p.z = h;
 			string chunkDebug = p.ToString("F0");
-			Resolution res = Screen.currentResolution;
-			var diag = Mathf.Sqrt(res.width*res.width + res.height*res.height);
-			string format;
-			format = System.String.Format("{0:F2} FPS\n{1} Chunks\n{2}\n{3}",
+			string format = System.String.Format("{0:F2} FPS\n{1} Chunks\n{2}\n{3}",
 			    fps, terrain.world.ChunkCount, heapSize(), chunkDebug);
 			if( ShowAllocated ) {
 				format += allocatedObjects();

@@ -12,8 +12,7 @@ public class MOGALook : InputLook
         // not depend on render frame rate.
         deltaTime = Time.fixedDeltaTime;
         //use the inverse of the vertical axis with the moga controller...
-        Vector2 delta = new Vector2(moga.GetAxis(11), -moga.GetAxis(14)) * deltaTime * 30f;
-        return delta;
+        return new Vector2(moga.GetAxis(11), -moga.GetAxis(14)) * deltaTime * 30f;
     }
 	public void FixedUpdate()
     {

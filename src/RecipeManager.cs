@@ -126,9 +126,7 @@ public class RecipeManager : MonoBehaviour {
     // Timed recipes are scaled by 0.1. For example, 30 minutes in the file gives 3. Untimed
     // recipes keep 0 minutes.
     if (recipeDecoded.timed != null) {
-      var refinerySpeed =  1f;
-
-      refinerySpeed = 0.1f;
+      var refinerySpeed = 0.1f;
 
       recipe.minutes = recipeDecoded.timed.minutes * refinerySpeed;
       recipe.cost = recipeDecoded.timed.cost;

@@ -13,9 +13,8 @@ public class RecipeMatcher
 
   public Recipe search(Recipe recipe)
   {
-    var result = default(Recipe);
-    var has = recipes.TryGetValue(recipe, out result);
-    if (has) {
+    Recipe result;
+    if (recipes.TryGetValue(recipe, out result)) {
       // Locked recipes never match. Counts are checked only after the layout has matched.
       if (result.locked) return null;
       if (result.HasEnough(recipe)) return result;

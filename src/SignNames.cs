@@ -96,11 +96,10 @@ public class SignNames : MonoBehaviour
 
         try
         {
-            object temp = TerrainLoader.instance.world.persistence.GetData("Sign");
+            object saved = TerrainLoader.instance.world.persistence.GetData("Sign");
             // Missing data gives an empty list. Data of some other type becomes null through the
             // as cast.
-            List<SignData> retreivedData = temp != null ? (temp as List<SignData>) : new List<SignData>();
-            signs = retreivedData;
+            signs = saved != null ? (saved as List<SignData>) : new List<SignData>();
         }
         catch (System.Exception e)
         {

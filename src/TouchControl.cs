@@ -172,10 +172,8 @@ public class TouchControl : MonoBehaviour
 		if (tiltRotation){
 			// Rotate It with tilt
 			Vector3 tiltVector = Input.acceleration - tilt.calibrate;
-			float ty = tiltVector.y;
-			tiltVector.x = tiltVector.x;
 			// Forward tilt counts twice as much as sideways tilt.
-			tiltVector.y = ty *2;
+			tiltVector.y *= 2;
 			// Yaw builds up every frame while the device is tilted, so holding a tilt keeps
 			// turning at tiltTurnSpeed per unit of tilt.
 			tilt.eulerPlayer.y += tiltVector.x * tilt.tiltTurnSpeed;

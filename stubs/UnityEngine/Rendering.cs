@@ -42,14 +42,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct Resolution {
-		public int width, height;
-	}
-
 	public static class Screen {
 		public static int width = 1280, height = 720;
 		public static float dpi = 96;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 }
 
