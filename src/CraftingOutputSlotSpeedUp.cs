@@ -55,21 +55,20 @@ public partial class CraftingOutputSlotSpeedUp : CraftingOutputSlot
 		UpdateOutput ();
 
 		if (timedSlot != null) {
-			LootItem lootitem;
-			lootitem = new LootItem();
+			LootItem lootitem = new LootItem();
 
 			// Lowers the count of the last entry in the station's loot list by one and saves it.
 			// An empty list is left unchanged.
-			int count = storage.lootList.Count -1;
+			int last = storage.lootList.Count -1;
 
-			if (count >= 0){
-				LootItem lootitemNach = storage.lootList[count];
+			if (last >= 0){
+				LootItem lastItem = storage.lootList[last];
 
-				lootitem.name = lootitemNach.name;
-				lootitem.data = lootitemNach.data;
-				lootitem.count = lootitemNach.count-1;
+				lootitem.name = lastItem.name;
+				lootitem.data = lastItem.data;
+				lootitem.count = lastItem.count-1;
 
-				storage.lootList[count] = lootitem;
+				storage.lootList[last] = lootitem;
 
 				storage.Save();
 			}

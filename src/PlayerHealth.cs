@@ -263,7 +263,7 @@ public class PlayerHealth : HealthBase
         guiShaking.enabled = false;
     }
 
-    int hearthCount
+    int heartCount
     {
         get { return inventory.Count("Dragon Heart", 0); }
     }
@@ -293,7 +293,7 @@ public class PlayerHealth : HealthBase
             // no hearts the world is reset.
             if (TerrainLoader.Mode == WorldMode.Hardcore)
             {
-                if (hearthCount > 0)
+                if (heartCount > 0)
                 {
                     inventory.Collect("Dragon Heart", 0, -1);
                     inventory.DropAll();

@@ -28,7 +28,7 @@ public class SubmarineTool : MonoBehaviour {
 		fuelWarning = fuelWarning ?? new Notify.TimedMessage(com.quavarex.i18n.T.UI("Not enough Fuel!"),Color.red,2f);
 	}
 
-	int coalCount{
+	int fuelCount{
 		get{ return inventory.Count("Fuel", 0); }
 	}
 
@@ -56,7 +56,7 @@ public class SubmarineTool : MonoBehaviour {
 		if ( model != null )
 			model.SetActiveRecursively(true);
 		
-		StartCoroutine( UseCoal() );
+		StartCoroutine( UseFuel() );
 		StartCoroutine( MyUpdate() );
 		UpdateCount();
 	}
@@ -82,11 +82,11 @@ public class SubmarineTool : MonoBehaviour {
 
 	public void UpdateCount(){
 		if ( label != null ){
-			label.text = com.quavarex.i18n.T.ItemNames("Fuel") + ": " + "[00FF00]"+coalCount;
+			label.text = com.quavarex.i18n.T.ItemNames("Fuel") + ": " + "[00FF00]"+fuelCount;
 		}
 	}
 
-	IEnumerator UseCoal(){
+	IEnumerator UseFuel(){
 		while( true ){
 			// One fuel is taken every 10 seconds; a failed take turns the engine off until a later
 			// take succeeds.
