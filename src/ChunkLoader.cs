@@ -345,11 +345,11 @@ public class ChunkLoader : MonoBehaviour
                 Vector3i locVec = scheduledTicks.Dequeue();
                 Tick(locVec.X, locVec.Y, locVec.Z, changes);
             }
-            for (int x = 0; x < 32; x += 16)
+            for (int x = 0; x < Chunk.Size; x += 16)
             {
-                for (int z = 0; z < 32; z += 16)
+                for (int z = 0; z < Chunk.Size; z += 16)
                 {
-                    for (int y = 0; y < 32; y += 16)
+                    for (int y = 0; y < Chunk.Size; y += 16)
                     {
                         int index0 = UnityEngine.Random.Range(0, 16 * 16 * 16);
                         int index1 = UnityEngine.Random.Range(0, 16 * 16 * 16);
